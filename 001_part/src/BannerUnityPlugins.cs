@@ -1,0 +1,5 @@
+/// <summary>
+/// Declares no members, so it adds no behaviour on its own.
+/// </summary>
+public class BannerUnityPlugins {
+}

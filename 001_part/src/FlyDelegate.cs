@@ -1,0 +1,7 @@
+public interface FlyDelegate
+{
+	/// <summary>
+	/// Receives the fly the player touched.
+	/// </summary>
+	void flyTouched( Fly fly );
+}

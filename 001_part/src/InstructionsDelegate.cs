@@ -1,0 +1,7 @@
+public interface InstructionsDelegate
+{
+	/// <summary>
+	/// Called once the instructions screen is dismissed.
+	/// </summary>
+	void instructionsDismessed();
+}

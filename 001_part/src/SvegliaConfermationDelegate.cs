@@ -1,0 +1,7 @@
+public interface SvegliaConfermationDelegate
+{
+	/// <summary>
+	/// Called when the wake-up screen is acknowledged.
+	/// </summary>
+	void svegliaReceived();
+}
