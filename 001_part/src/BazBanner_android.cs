@@ -7,6 +7,7 @@ public class BazBanner_android : MonoBehaviour {
 
 	void Start() {
 		Debug.Log ("init");
+		addBanner();
 	}
 	
 	/// <summary>

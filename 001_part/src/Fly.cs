@@ -108,6 +108,7 @@ public class Fly : MonoBehaviour {
 	public void showHighlight()
 	{
 		highlightObj = (GameObject)Instantiate(highlight);
+		highlightObj.SetActiveRecursively(true);
 		highlightObj.transform.parent  = transform;
 		highlightObj.transform.localPosition = new Vector3(0,-0.03f, 0);
 		highlightObj.transform.localRotation = Quaternion.identity;
@@ -133,6 +134,7 @@ public class Fly : MonoBehaviour {
 			delegate_.flyTouched( this );
 			
 			GameObject bg = (GameObject)Instantiate( touchedBg );
+			bg.SetActiveRecursively(true);
 			// The marker's prefab local position is kept as an offset once it is parented to the
 			// fly.
 			Vector3 origPos = bg.transform.localPosition;

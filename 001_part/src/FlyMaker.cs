@@ -18,7 +18,8 @@ public class FlyMaker
 		flyDelegate_ = flyDelegate;
 		
 		flyTouchedBgPrototype = (GameObject) Object.Instantiate ( Resources.Load("flyTouchedBg") );
-		// The inactive template stays out of the scene; Instantiate copies that inactive state.
+		// The inactive template stays out of the scene; Instantiate copies that inactive state, so
+		// each copy is activated where it is made.
 		flyTouchedBgPrototype.SetActiveRecursively(false);
 		
 		flyHighlightPrototype = (GameObject) Object.Instantiate ( Resources.Load("flyHighlight") );
@@ -51,6 +52,7 @@ public class FlyMaker
 				fly = (Fly) object_.AddComponent( typeof(FlyLadybug) );
 				break;
 		}
+		object_.SetActiveRecursively(true);
 		
 		fly.type = type;
 		fly.positionManager = flyPositionManager;

@@ -8,7 +8,7 @@ public class ButtonClickedEreditaRispondi : ButtonClicked {
 		
     public ButtonClickedEreditaRispondi () {}
     
-	public override void Awake () {
+	public virtual void Awake () {
 		
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).BloccaAnimazioni();
 		// Random.value lies in [0,1], so this yields 0 or 1 (1.99 floors to 1), choosing between
@@ -24,7 +24,7 @@ public class ButtonClickedEreditaRispondi : ButtonClicked {
 		StartCoroutine(Rispondi());
 	}
 	
-	public override IEnumerator Rispondi () {
+	public virtual IEnumerator Rispondi () {
 		source.loop = false;
 		source.Stop();
 		// Picks 0 to 10 (10.99 floors to 10), eleven possible call clips.

@@ -45,7 +45,7 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 		StartCoroutine(Entrata());
 	}
 	
-	public override IEnumerator Entrata () {
+	public virtual IEnumerator Entrata () {
 		float timer = Time.time;
 		while (true) {
 			// The time difference is used directly as the Lerp parameter, so the slide lasts about
@@ -69,7 +69,7 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 		gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, d,gancio.transform.localPosition.z ); 
 	}
 	
-	public override IEnumerator Uscita () {
+	public virtual IEnumerator Uscita () {
 		float timer = Time.time;
 		while (true) {
 			var a = Mathf.Lerp(0.055f,initializate, Time.time-timer);
@@ -173,7 +173,7 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 			StartCoroutine(Uscita());
 	}
 	
-	public override void CreaCD(int initial, int finish) {
+	public virtual void CreaCD(int initial, int finish) {
 		for (int i = 0; i < finish-initial+1; i++){
 			GameObject init = null;
 			// Integer division: i=3 and 4 give 5, i=5 and 6 give 6, so each pair of discs shares
@@ -198,13 +198,13 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 		}
 	}
 	
-	public override void ResetCD() {
+	public virtual void ResetCD() {
 		foreach (Transform allChild in allCd.transform)
 			Destroy(allChild.gameObject);
 		CreaCD(1,13);
 	}
 	
-	public override void CalcolaSwipe() {
+	public virtual void CalcolaSwipe() {
 		if(Input.touchCount == 0)
 			CancelInvoke();
 		else{
@@ -220,7 +220,7 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 			}
 		}
 	}
-	public override IEnumerator PlayVideoWithNumber (int number){
+	public virtual IEnumerator PlayVideoWithNumber (int number){
 		Debug.Log("VIDEOOOOOO  http://download.videohost.example/MiniBaz/Video/"+arrayVideo[number-1]);
 		// Videos stream only over Wi-Fi; otherwise a pop-up is shown instead.
 		if(iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork) {

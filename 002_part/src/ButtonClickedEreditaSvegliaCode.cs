@@ -26,7 +26,7 @@ public class ButtonClickedEreditaSvegliaCode : ButtonClicked {
 		svegliaMiniApp.action(gameObject);
 	}
 	
-	public override void oldTouch() {
+	public virtual void oldTouch() {
 		// Guards against repeats firing after the finger has left without a release event.
 		if (Input.touchCount > 0)
 			svegliaMiniApp.action(gameObject);

@@ -57,7 +57,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 			this.InvokeRepeating ("SearchTouch", 0, 0.01f);
 		}
 	}
-	public override void SearchTouch (){
+	public virtual void SearchTouch (){
 		if ((Input.touchCount > 0)) {
 			Vector2 touchPosition = Input.GetTouch (0).position;
 			// Raycasts only when the finger has moved, so a still finger keeps its key pressed
@@ -127,7 +127,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 			}
 		}
 	}
-	public override IEnumerator OpenMeteo (){
+	public virtual IEnumerator OpenMeteo (){
 		// Plays the enter animation backwards from its end to slide the keyboard out.
 		this.gameObject.animation["EnterExitTastiera"].speed = (-1);
 		this.gameObject.animation["EnterExitTastiera"].normalizedTime = 1;
@@ -139,7 +139,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 		yield return new WaitForSeconds(0.6f);
 		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
 	}
-	public override IEnumerator CloseMeteo (){
+	public virtual IEnumerator CloseMeteo (){
 		this.gameObject.animation["EnterExitTastiera"].speed = (-1);
 		this.gameObject.animation["EnterExitTastiera"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastiera");
@@ -148,6 +148,6 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 		yield return new WaitForSeconds(0.6f);
 		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
 	}
-	public override void Main (){
+	public virtual void Main (){
 	}
 }

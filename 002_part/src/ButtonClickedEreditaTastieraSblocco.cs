@@ -44,7 +44,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 			this.InvokeRepeating ("SearchTouch", 0, 0.01f);
 		}
 	}
-	public override void SearchTouch (){
+	public virtual void SearchTouch (){
 		if ((Input.touchCount > 0)) {
 			Vector2 touchPosition = Input.GetTouch (0).position;
 			if ((touchPosition != this.positionTouch)) {
@@ -110,7 +110,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 			}
 		}
 	}
-	public override IEnumerator OpenMeteo (){
+	public virtual IEnumerator OpenMeteo (){
 		this.gameObject.animation["EnterExitTastieraSblocco"].speed = (-1);
 		this.gameObject.animation["EnterExitTastieraSblocco"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastieraSblocco");
@@ -119,7 +119,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 		yield return new WaitForSeconds(0.6f);
 		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
 	}
-	public override IEnumerator CloseMeteo (){
+	public virtual IEnumerator CloseMeteo (){
 		this.gameObject.animation["EnterExitTastieraSblocco"].speed = (-1);
 		this.gameObject.animation["EnterExitTastieraSblocco"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastieraSblocco");
@@ -127,6 +127,6 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 		yield return new WaitForSeconds(0.6f);
 		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
 	}
-	public override void Main (){
+	public virtual void Main (){
 	}
 }

@@ -69,7 +69,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override IEnumerator  waitAction ()
+	public virtual IEnumerator  waitAction ()
 	{
 		standByTime = (float) UnityEngine.Time.time;
 		yield return (WaitForSeconds) new UnityEngine.WaitForSeconds((float) 0.4f);
@@ -122,7 +122,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		standByTime = (float) UnityEngine.Time.time;
 	}
 
-	public override void Update ()
+	public virtual void Update ()
 	{
 		// Fires once the first press has been held longer than 0.8 s; TouchProlungato resets the
 		// count, so it does not repeat every frame.
@@ -138,18 +138,18 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override void SetStandByTime (float newTime)
+	public virtual void SetStandByTime (float newTime)
 	{
 		standByTime = (float) newTime;
 	}
 
-	public override void StandBy ()
+	public virtual void StandBy ()
 	{
 		standByTime = (float) UnityEngine.Time.time;
 		gestoreAnimazioniBaz.StandBy();
 	}
 
-	public override void TouchSingolo ()
+	public virtual void TouchSingolo ()
 	{
 		standByTime = (float) UnityEngine.Time.time;
 		// Reset before raycasting so a late press after the 0.4 s wait starts a new gesture.
@@ -177,7 +177,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override void TouchDoppio ()
+	public virtual void TouchDoppio ()
 	{
 		standByTime = (float) UnityEngine.Time.time;
 		string nomeHit = (string) null;
@@ -191,7 +191,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		gestoreAnimazioniBaz.TouchDoppio((string) nomeHit);
 	}
 
-	public override void TouchProlungato ()
+	public virtual void TouchProlungato ()
 	{
 		standByTime = (float) UnityEngine.Time.time;
 		string nomeHit = (string) null;
@@ -205,7 +205,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		numberOfClick = (int) 0;
 	}
 
-	public override void OpenMenu ()
+	public virtual void OpenMenu ()
 	{
 		if ((bool)(bool) gestoreAnimazioniBaz.CanIOpenMenu()) 
 		{
@@ -214,7 +214,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override void StartApp ()
+	public virtual void StartApp ()
 	{
 		// BloccaAnimazioni returns a name that selects the mini-app; a name not listed below
 		// starts nothing.
@@ -244,7 +244,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override IEnumerator StartMeteo ()
+	public virtual IEnumerator StartMeteo ()
 	{
 		if ((bool)(bool) controller) 
 		{
@@ -275,7 +275,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override void StartSveglia ()
+	public virtual void StartSveglia ()
 	{
 		if ((UnityEngine.Object)UnityEngine.GameObject.Find("SvegliaAll(Clone)") == (UnityEngine.Object)null) 
 		{
@@ -283,7 +283,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override IEnumerator StartKarate ()
+	public virtual IEnumerator StartKarate ()
 	{
 		if ((bool)(bool) controller) 
 		{
@@ -348,7 +348,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override void StartBazAm ()
+	public virtual void StartBazAm ()
 	{
 		UnityEngine.GameObject baz = (UnityEngine.GameObject) UnityEngine.GameObject.Find("Baz");
 		// Starts the DJ mini-app only when the "godzilla" clip is at its start, so it cannot begin
@@ -360,7 +360,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		}
 	}
 
-	public override void Main ()
+	public virtual void Main ()
 	{
 	}
 }

@@ -20,7 +20,7 @@ public class ButtonClickedEreditaTutorial : ButtonClicked
 	{
 	}
 	
-	public override void Awake ()
+	public virtual void Awake ()
 	{
 		cancel.SetActiveRecursively((bool) false);
 		testi[0].SetActiveRecursively((bool) true);

@@ -15,7 +15,7 @@ public class ButtonClickedEreditaVota : ButtonClicked
 	{
 	}
 	
-	public override void Awake ()
+	public virtual void Awake ()
 	{
 		// Stops the character's animations while the rating prompt is visible.
 		GestoreAnimazioniBaz gab = (GestoreAnimazioniBaz)(object)UnityEngine.GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz;

@@ -320,7 +320,7 @@ public class SvegliaMiniApp : MonoBehaviour
 		PlayerPrefs.SetInt("giornoSvegliaInt", oggi.Day);
 		PlayerPrefs.SetInt("oreSvegliaInt", ore);
 		PlayerPrefs.SetInt("minutiSvegliaInt", minuti);
-		BazSveglia_android.AndroidPluginSetAlarm(minutiText.text, oreText.text, RuntimeServices.op_Addition("sveglia_", suoneria));
+		BazSveglia_android.AndroidPluginSetAlarm(oreText.text, minutiText.text, RuntimeServices.op_Addition("sveglia_", suoneria));
 		FlurryController.instance.LogSveglia(RuntimeServices.op_Addition("sveglia_", suoneria));
 		yield return new WaitForSeconds(0.1f);
 		animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].speed = -1;

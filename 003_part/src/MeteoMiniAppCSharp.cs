@@ -4,10 +4,9 @@ using JsonFx.Json;
 public class MeteoMiniAppCSharp : MonoBehaviour {
 
 	/// <summary>
-	/// On malformed JSON the error is logged and an empty Data stays in place; the result is kept
-	/// only in a local.
+	/// On malformed JSON the error is logged and an empty Data is returned.
 	/// </summary>
-	public void DeserializeForecast (string json)
+	public Data DeserializeForecast (string json)
 	{
 		Data dataForecast = new Data ();
 		try {
@@ -15,6 +14,7 @@ public class MeteoMiniAppCSharp : MonoBehaviour {
 		}catch(JsonDeserializationException){
 			Debug.LogError ("error deserializing " + json);
 		}
+		return dataForecast;
 	}
 
 	public class Data

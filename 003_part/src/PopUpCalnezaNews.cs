@@ -30,7 +30,7 @@ public class JsonRequest
 /// into lastError.
 /// </summary>
 [System.Serializable]
-public class JsonAnswer 
+public partial class JsonAnswer 
 {
 	public string responseCode; //max 4 
 	public int newsId;  //unica X app
