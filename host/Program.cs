@@ -129,6 +129,8 @@ public static class Program
 		TextMesh text = (TextMesh)go.GetComponent(typeof(TextMesh));
 		if (text != null)
 			sb.Append(", text \"" + text.text + "\"");
+		if (go.renderer != null)
+			sb.Append(", renderer " + (go.renderer.enabled ? "on" : "off"));
 		Animation anim = go.animation;
 		if (anim != null && anim.isPlaying)
 			sb.Append(", playing " + string.Join(" ", Clips(anim)));

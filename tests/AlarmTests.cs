@@ -20,10 +20,13 @@ public class AlarmTests
 		}
 	}
 
+	// The panel from the normale habitat's miniApp, its first-time popup closed.
 	static SvegliaMiniApp Panel()
 	{
 		StandIn.Tap("miniApp");
 		StandIn.Wait(1);
+		Assert.NotNull(StandIn.Find("PopUpSveglia(Clone)"));
+		StandIn.Tap("Chiudi");
 		return (SvegliaMiniApp)StandIn.Find("sveglia").GetComponent(typeof(SvegliaMiniApp));
 	}
 
@@ -50,8 +53,6 @@ public class AlarmTests
 	{
 		Base(false);
 		SvegliaMiniApp s = Panel();
-		StandIn.Tap("Chiudi");
-		Assert.Null(StandIn.Find("PopUpSveglia(Clone)"));
 		StandIn.Tap("SxOre");
 		StandIn.Tap("SxOre");
 		StandIn.Hold("DxMinuti", 1.5f);

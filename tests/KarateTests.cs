@@ -157,6 +157,29 @@ public class KarateTests
 	}
 
 	[Theory]
+	[InlineData(960, 640, 1.15f)]
+	[InlineData(640, 1136, 1.3f)]
+	public void CameraHeightFollowsTheDeviceOfTheScreen(int width, int height, float y)
+	{
+		StandIn.Reset();
+		Scenes.RegisterAll();
+		HostData.Fresh();
+		StandIn.ScreenWidth = width;
+		StandIn.ScreenHeight = height;
+		try
+		{
+			StandIn.LoadLevel("KarateBaz");
+			StandIn.Frame();
+			Assert.Equal(y, StandIn.Find("mainCamera").transform.position.y, 3);
+		}
+		finally
+		{
+			StandIn.ScreenWidth = 960;
+			StandIn.ScreenHeight = 640;
+		}
+	}
+
+	[Theory]
 	[InlineData(3, "result0")]
 	[InlineData(4, "result1")]
 	[InlineData(7, "result1")]

@@ -152,12 +152,12 @@ public class WeatherTests : IClassFixture<WeatherService>
 	// Base, a swipe right from the normale habitat to the meteo one.
 	static void Meteo()
 	{
-		GameObject h = (GameObject)Resources.Load("scene/HabitatMeteo"); // TEMP until the Base scene joins the weather
-		if (h.GetComponent("MeteoMiniApp") == null) WeatherPrefabs.AddMeteo(h);
-		((MeteoMiniApp)h.GetComponent("MeteoMiniApp")).url = Scenes.WeatherUrl;
 		StandIn.LoadLevel("Base");
 		StandIn.Frames(2);
 		StandIn.Drag("PianoTouch", 600, 0);
+		GameObject h = StandIn.Find("HabitatMeteo(Clone)"); // TEMP until the Base scene joins the weather
+		if (h.GetComponent("MeteoMiniApp") == null) WeatherPrefabs.AddMeteo(h);
+		((MeteoMiniApp)h.GetComponent("MeteoMiniApp")).url = Scenes.WeatherUrl;
 	}
 
 	// Baz speaks, then the keyboard comes.

@@ -9,11 +9,6 @@ public class FlurryController : MonoBehaviour {
 	public static FlurryController instance;
 
 	void Awake () {
-		// Coming back to Base builds the object again; the first one stays.
-		if (instance != null) {
-			Destroy(gameObject);
-			return;
-		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		((FlurryInitializer)GetComponent(typeof(FlurryInitializer))).Initialize();

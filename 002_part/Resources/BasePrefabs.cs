@@ -26,7 +26,9 @@ public static class BasePrefabs
 	[Prefab("scene/HabitatDj")]
 	public static GameObject HabitatDj()
 	{
-		return Habitat("HabitatDj");
+		GameObject root = Habitat("HabitatDj");
+		VideoPrefabs.AddDisco(root);
+		return root;
 	}
 
 	[Prefab("scene/HabitatKarate")]
@@ -77,7 +79,10 @@ public static class BasePrefabs
 	public static GameObject PopUpSvegliaSuona()
 	{
 		GameObject root = new GameObject("PopUpSvegliaSuona");
-		Build.Add<ButtonClickedEreditaClosePopUpSvegliaSuona>(Bottone(root, "spegni"));
+		GameObject spegni = Bottone(root, "spegni");
+		// The alarm can come over the other popups, so its button stands in front of theirs.
+		spegni.transform.localPosition = new Vector3(0, -1, -1.5f);
+		Build.Add<ButtonClickedEreditaClosePopUpSvegliaSuona>(spegni);
 		return root;
 	}
 

@@ -30,18 +30,18 @@ public class SvegliaON : MonoBehaviour
 		if ((PlayerPrefs.GetString("oreSveglia", "- -") == "- -"))
 		{
 			svegliaOn.renderer.enabled = false;
-			// SvegliaOff may be absent from the scene, so it is looked up and checked before use.
-			if (!((GameObject.Find("SvegliaOff") == null)))
+			// svegliaOff may be absent from the scene, so it is looked up and checked before use.
+			if (!((GameObject.Find("svegliaOff") == null)))
 			{
-				GameObject.Find("SvegliaOff").renderer.enabled = true;
+				GameObject.Find("svegliaOff").renderer.enabled = true;
 			}
 		}
 		else
 		{
 			svegliaOn.renderer.enabled = true;
-			if (!((GameObject.Find("SvegliaOff") == null)))
+			if (!((GameObject.Find("svegliaOff") == null)))
 			{
-				GameObject.Find("SvegliaOff").renderer.enabled = false;
+				GameObject.Find("svegliaOff").renderer.enabled = false;
 			}
 		}
 	}

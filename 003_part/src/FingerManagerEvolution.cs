@@ -155,6 +155,9 @@ public class FingerManagerEvolution : MonoBehaviour {
 					} else {
 						if (t.phase == TouchPhase.Moved || t.phase == TouchPhase.Stationary)
 						{
+							foreach (Finger f in fingers)
+								if (f.touch.fingerId == t.fingerId && f.colliderObject != null)
+									AddToMapping(f.colliderObject, t);
 						}
 						else
 						{

@@ -62,7 +62,7 @@ public class NewsArea
 
 public class PopUpCalnezaNews : MonoBehaviour {
 	
-	private string serverGetNews = "https://subscription.news-service.example:8443/CalnezaSubscription/GetNews";
+	public string serverGetNews = "https://subscription.news-service.example:8443/CalnezaSubscription/GetNews";
 
 	//JSON STUFF
 	private string expirationDate;
@@ -426,6 +426,9 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		toRefresh.LoadImage(data);
 		gameObject.GetComponent<SpriteRenderer>().material.mainTexture = toRefresh;
 		gameObject.GetComponent<SpriteRenderer>().sprite = Sprite.Create(t,new Rect(0,0,toRefresh.width,toRefresh.height),new Vector2(0,0),100);
+		cameraReference.enabled=true;
+		if(NewsSeenEvent!=null)
+			NewsSeenEvent();
 		memoryStream.Close();
 		writeFicStream.Close();
 

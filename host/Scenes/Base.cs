@@ -29,6 +29,7 @@ public static class BaseScene
 		touch.pannelloSvegliaPrefab = (GameObject)Resources.Load("scene/SvegliaAll");
 		Make.Add<SwipeControllerEreditaTouchEvent>(piano).gestoreAnimazioniBaz = gestore;
 
+		VideoPrefabs.AddVideoSwipe();
 		Make.Box(null, "menu", new Vector3(-0.245f, -0.45f, -9), new Vector3(0.08f, 0.08f, 0.01f), "Untagged", 8);
 		Make.Add<ButtonClickedEreditaDomandaGenerale>(Bottone("?", new Vector3(-0.245f, 0.45f, -9)));
 		Make.Add<ButtonClickedEreditaOpenMenuSkin>(Bottone("abiti", new Vector3(0.245f, 0.45f, -9))).menuObject = (GameObject)Resources.Load("scene/MenuSkin");

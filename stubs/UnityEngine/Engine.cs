@@ -1,4 +1,4 @@
-// Stands in for the engine's player loop: lifecycle calls, coroutines, Invoke, SendMessage, Instantiate, Destroy, level loading.
+// Stands in for the engine's player loop: lifecycle calls, coroutines, InvokeRepeating, SendMessage, Instantiate, Destroy, level loading.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,7 +47,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = StandIn.FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += StandIn.FrameTime;
 			Input.Next();
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour b && b.awoken && !b.started && Running(b))
@@ -62,8 +61,6 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.ToArray())
 				while (invokes.Contains(i) && Time.time >= i.due)
 				{
-					if (i.rate < 0)
-						invokes.Remove(i);
 					i.due += i.rate;
 					Send(i.owner, i.name, null, false);
 				}
@@ -292,7 +289,7 @@ namespace UnityEngine
 						object v = f.GetValue(s);
 						// As the engine's copy, a script's copy keeps its own dictionaries, array lists and
 						// delegates (not serialized); the stand-in's types copy theirs in AfterCopy.
-						if (t.Assembly == typeof(Engine).Assembly || !(v is Delegate || v is IEnumerable && !(v is string || v is Array || v is IList && v.GetType().IsGenericType)))
+						if (t.Assembly == typeof(Engine).Assembly || !(v is Delegate || v is IEnumerable && !(v is string || v is Array || IsList(v))))
 							f.SetValue(d, Remap(v, map));
 					}
 			}
@@ -343,15 +340,17 @@ namespace UnityEngine
 					b.SetValue(Remap(a.GetValue(i), map), i);
 				return b;
 			}
-			if (v is IList l && v.GetType().IsGenericType)
+			if (IsList(v))
 			{
 				IList b = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object x in l)
+				foreach (object x in (IList)v)
 					b.Add(Remap(x, map));
 				return b;
 			}
 			return v;
 		}
+
+		static bool IsList(object v) { return v != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>); }
 
 		internal static void Load(string level)
 		{

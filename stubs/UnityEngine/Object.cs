@@ -60,14 +60,12 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") {}
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			if (!asset)
 				Engine.objects.Add(this);
 			transform = (Transform)Attach(typeof(Transform));
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		// Unity 3.x: active is this object's own flag; a child of an inactive parent still runs.
@@ -90,8 +88,6 @@ namespace UnityEngine
 			foreach (Transform t in transform)
 				t.gameObject.SetActiveRecursively(state);
 		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		internal Component Attach(Type type)
 		{
@@ -151,8 +147,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Message(this, methodName, value, options, false); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, options, false); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Message(this, methodName, value, options, true); }
 
 		public Animation animation { get { return (Animation)GetComponent(typeof(Animation)); } }
 		public Renderer renderer { get { return (Renderer)GetComponent(typeof(Renderer)); } }
@@ -186,13 +180,9 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return gameObject.GetComponentsInChildren(type, includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessageUpwards(methodName, value, options); }
+		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Message(gameObject, methodName, value, options, true); }
 
 		// Once a frame after LateUpdate, for components of active objects (Behaviours only when enabled).
 		internal virtual void EngineFrame(float deltaTime) {}
@@ -227,7 +217,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { Engine.StopRoutines(r => r.owner == this && r.name == methodName); }
 		public void StopAllCoroutines() { Engine.StopRoutines(r => r.owner == this); }
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Time.time + time, rate = repeatRate });
@@ -282,8 +271,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -296,15 +283,11 @@ namespace UnityEngine
 				p = parentT.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static Vector3 Div(Vector3 a, Vector3 b)
 		{
 			return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		// A child path such as "a/b", inactive children included.
 		public Transform Find(string name)
 		{
@@ -343,6 +326,5 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 }

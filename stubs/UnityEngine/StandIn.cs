@@ -20,7 +20,7 @@ namespace UnityEngine
 			PlayerPrefs.Reload();
 			Input.Clear();
 			Log.Clear();
-			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
+			Time.time = Time.deltaTime = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1;
 			Application.loadedLevelName = null;
@@ -44,7 +44,7 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.next = touches; }
 		public static Touch MakeTouch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition)
 		{
-			return new Touch { fingerId = fingerId, position = position, phase = phase, deltaPosition = deltaPosition, deltaTime = FrameTime, tapCount = 1 };
+			return new Touch { fingerId = fingerId, position = position, phase = phase, deltaPosition = deltaPosition };
 		}
 
 		public static GameObject Find(string name) { return GameObject.Find(name); }

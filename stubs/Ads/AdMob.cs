@@ -13,7 +13,7 @@ public static class AdMobAndroid
 		StandIn.Record("ad: init(" + publisherId + ")");
 	}
 
-	public static void createBanner(AdMobAndroidAd type, AdMobAdPlacement placement)
+	public static void createBanner(System.Enum type, AdMobAdPlacement placement)
 	{
 		StandIn.Record("ad: createBanner(" + type + ", " + placement + ")");
 	}
