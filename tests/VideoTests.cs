@@ -6,8 +6,8 @@ using Xunit;
 [Collection("engine")]
 public class VideoTests
 {
-	// Base at its second launch (no first-launch popup), the video section pulled down by its hook.
-	static GameObject Section()
+	// Base at its second launch (no first-launch popup in the way).
+	static void Base()
 	{
 		StandIn.Reset();
 		Scenes.RegisterAll();
@@ -16,11 +16,20 @@ public class VideoTests
 		StandIn.Frames(2);
 		StandIn.LoadLevel("Base");
 		StandIn.Frames(2);
-		if (StandIn.Find("videoSwipe") == null)
-			VideoPrefabs.AddVideoSwipe();
+	}
+
+	// The video section pulled down by its hook.
+	static GameObject Open()
+	{
 		StandIn.Drag("videoSwipe", 0, -300);
 		StandIn.Wait(1.5f);
 		return StandIn.Find("Telone");
+	}
+
+	static GameObject Section()
+	{
+		Base();
+		return Open();
 	}
 
 	static GestoreAnimazioniBaz Baz()
@@ -73,18 +82,9 @@ public class VideoTests
 	[Fact]
 	public void TheDjDancesThenPlaysALineAndASongAndTurnsTheLightsOff()
 	{
-		StandIn.Reset();
-		Scenes.RegisterAll();
-		HostData.Fresh();
-		StandIn.LoadLevel("Base");
-		StandIn.Frames(2);
-		StandIn.LoadLevel("Base");
-		StandIn.Frames(2);
+		Base();
 		StandIn.Drag("PianoTouch", 300, 0);
 		StandIn.Drag("PianoTouch", 300, 0);
-		GameObject disco = StandIn.Find("HabitatDj(Clone)");
-		if (disco.GetComponent(typeof(BazAmMiniApp)) == null)
-			VideoPrefabs.AddDisco(disco);
 		StandIn.Wait(3);
 		StandIn.Tap("miniApp");
 		StandIn.Wait(1);
@@ -133,5 +133,135 @@ public class VideoTests
 		Assert.Null(StandIn.Find("TastieraSblocco(Clone)"));
 		Assert.Equal(13, Discs().Count);
 		Assert.Equal(Enumerable.Range(1, 13), DiscsOn());
+	}
+
+	[Fact]
+	public void DiscsPastTheThirdComeOnInPairsByTheirEpisode()
+	{
+		Base();
+		PlayerPrefs.SetInt("PuntataUnlock6", 1);
+		PlayerPrefs.SetInt("PuntataUnlock7", 2);
+		PlayerPrefs.SetInt("PuntataUnlock9", 1);
+		Open();
+		Assert.Equal(new[] { 1, 2, 3, 6, 7, 12, 13 }, DiscsOn());
+		Assert.Equal(Enumerable.Range(1, 13).Select(n => "" + n), Discs().Select(t => ((TextMesh)t.Find("number").GetComponent(typeof(TextMesh))).text));
+	}
+
+	[Fact]
+	public void WithoutWiFiADiscShowsPopUpWifiInsteadOfTheMovie()
+	{
+		Section();
+		try
+		{
+			StandIn.WiFi = false;
+			StandIn.Tap(Discs()[0].gameObject);
+			Assert.NotNull(StandIn.Find("PopUpWifi(Clone)"));
+			Assert.DoesNotContain(StandIn.Log, l => l.StartsWith("movie: "));
+		}
+		finally
+		{
+			StandIn.WiFi = true;
+		}
+	}
+
+	// The hook's travel is summed from the bottom of the screen: held where it lands (below 100 pixels)
+	// the panel stays; pulled up past 100 it goes and Baz is free.
+	[Fact]
+	public void TheHookPulledUpPastAHundredPixelsClosesThePanel()
+	{
+		Section();
+		Vector2 p = StandIn.ScreenPointOf(StandIn.Find("Gancio"));
+		Assert.InRange(p.y, 50, 90);
+		StandIn.SetTouches(StandIn.MakeTouch(0, p, TouchPhase.Began, Vector2.zero));
+		StandIn.Frame();
+		StandIn.SetTouches(StandIn.MakeTouch(0, p, TouchPhase.Stationary, Vector2.zero));
+		StandIn.Wait(0.6f);
+		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, 95), TouchPhase.Moved, Vector2.zero));
+		StandIn.Wait(0.3f);
+		Assert.Equal(-13.45f, StandIn.Find("PannelToMove").transform.localPosition.y);
+		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, 105), TouchPhase.Moved, Vector2.zero));
+		StandIn.Wait(0.3f);
+		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, 105), TouchPhase.Ended, Vector2.zero));
+		StandIn.Frame();
+		StandIn.SetTouches();
+		StandIn.Wait(1.5f);
+		Assert.Null(StandIn.Find("Telone"));
+		Assert.True(Baz().CanIOpenMenu());
+	}
+
+	[Theory]
+	[InlineData(960, 640, 0.98f, -13.45f)]
+	[InlineData(640, 1136, 0.7f, -8.79f)]
+	public void TallScreensGetTheSmallerCurtainAndSlide(int width, int height, float scale, float hook)
+	{
+		try
+		{
+			StandIn.ScreenWidth = width;
+			StandIn.ScreenHeight = height;
+			GameObject telone = Section();
+			Assert.Equal(scale, telone.transform.localScale.x);
+			Assert.Equal(0.055f, telone.transform.localPosition.y);
+			Assert.Equal(hook, StandIn.Find("PannelToMove").transform.localPosition.y);
+		}
+		finally
+		{
+			StandIn.ScreenWidth = 960;
+			StandIn.ScreenHeight = 640;
+		}
+	}
+
+	[Fact]
+	public void TilesShowEpisodesFiveToNineUnlockedAndOnlyALockedOneOpensTheKeyboard()
+	{
+		Section();
+		Panel();
+		for (int n = 5; n <= 9; n++)
+		{
+			GameObject tile = StandIn.Find("PuntataUnlock" + n);
+			Assert.Equal("PUNTATA " + n, ((TextMesh)tile.GetComponent(typeof(TextMesh))).text);
+			Assert.Equal(1, PlayerPrefs.GetInt("PuntataUnlock" + n));
+			Assert.True(Shows(tile, "codeSbloccato") && !Shows(tile, "codeBloccato") && !Shows(tile, "codeInvisibile"));
+		}
+		StandIn.Tap("PuntataUnlock8");
+		Assert.Null(StandIn.Find("TastieraSblocco(Clone)"));
+		Locked(8);
+		Assert.NotNull(StandIn.Find("TastieraSblocco(Clone)"));
+		Assert.Null(StandIn.Find("PopUpInserisciCode(Clone)"));
+	}
+
+	// Two ringtones come with episodes 6 and 8, one with 9, on top of the default 2.
+	[Fact]
+	public void EachEpisodeCodeAddsItsRingtones()
+	{
+		Section();
+		string[] codici = { "ADRIANA", "FRAGILE", "PIEDI", "BAZOOKA", "DOLBAZSURROUND" };
+		int[] suonerie = { 2, 4, 4, 6, 7 };
+		for (int i = 0; i < 5; i++)
+		{
+			Panel();
+			Locked(i + 5);
+			Type(codici[i]);
+			StandIn.Wait(1.2f);
+			Assert.NotNull(StandIn.Find("PopUpcodeEsatto" + (i + 5) + "(Clone)"));
+			Assert.Equal(suonerie[i], PlayerPrefs.GetInt("numeroSuonerie", 2));
+		}
+	}
+
+	[Fact]
+	public void AWrongCodeShowsItsPopupAndAnEmptyOneIsNotSent()
+	{
+		Section();
+		Panel();
+		GameObject tile = Locked(7);
+		StandIn.Tap("1Invio");
+		StandIn.Wait(1.2f);
+		Assert.NotNull(StandIn.Find("TastieraSblocco(Clone)"));
+		Assert.Null(StandIn.Find("PopUpInserisciCodeErrato(Clone)"));
+		Type("PIEDE");
+		StandIn.Wait(1.2f);
+		Assert.NotNull(StandIn.Find("PopUpInserisciCodeErrato(Clone)"));
+		Assert.Null(StandIn.Find("TastieraSblocco(Clone)"));
+		Assert.Equal(0, PlayerPrefs.GetInt("PuntataUnlock7"));
+		Assert.True(Shows(tile, "codeBloccato"));
 	}
 }

@@ -28,13 +28,18 @@ public class WeatherService : IDisposable
 }
 
 [Collection("engine")]
-public class WeatherTests : IClassFixture<WeatherService>
+public class WeatherTests : IClassFixture<WeatherService>, IDisposable
 {
 	const string Placeholder = "Inserisci il nome della citta`";
 
 	public WeatherTests(WeatherService service)
 	{
 		Scenes.WeatherUrl = service.Url;
+	}
+
+	public void Dispose()
+	{
+		StandIn.Online = true;
 	}
 
 	[Fact]
@@ -142,7 +147,6 @@ public class WeatherTests : IClassFixture<WeatherService>
 	static void Fresh(bool firstLaunchSeen = true)
 	{
 		StandIn.Reset();
-		StandIn.Online = true;
 		Scenes.RegisterAll();
 		HostData.Fresh();
 		if (firstLaunchSeen)

@@ -34,6 +34,8 @@ public class GestoreAnimazioniBaz : MonoBehaviour {
 			Instantiate(Resources.Load("popUp/PopUpAudio"), Vector3.zero, Quaternion.identity);
 		// Checked from the first second on, once the normale habitat has cleared an alarm already past.
 		InvokeRepeating("ControllaSveglia", 1, 1);
+		// Back from the karate game, Base is ready: its loading screen goes.
+		LevelLoader.LoadLevelComplete();
 	}
 	
 	public virtual string BloccaAnimazioni() {
