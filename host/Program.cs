@@ -93,7 +93,14 @@ public static class Program
 				foreach (char c in rest)
 					StandIn.Tap(c == ' ' ? "1Spazio" : c.ToString());
 				break;
-			case "wait": StandIn.Wait(Num(rest)); break;
+			case "wait":
+				// On the real clock, as the player waits: requests that leave the app take real time.
+				for (float t = 0; t < Num(rest); t += StandIn.FrameTime)
+				{
+					StandIn.Frame();
+					System.Threading.Thread.Sleep((int)(StandIn.FrameTime * 1000));
+				}
+				break;
 			case "show": Show(rest); break;
 			case "prefs": Console.WriteLine(File.Exists(PrefsFile()) ? File.ReadAllText(PrefsFile()) : "  (none)"); break;
 			default: Console.WriteLine("  unknown command: " + verb); break;

@@ -11,7 +11,7 @@ using Xunit;
 public class NewsTests : IClassFixture<WeatherService>
 {
 	const string App = "MINIBAZ_2_ANDROID";
-	static int deadPort = -1;
+	static readonly string Dead = DeadUrl();
 	readonly string url;
 
 	public NewsTests(WeatherService service)
@@ -25,12 +25,6 @@ public class NewsTests : IClassFixture<WeatherService>
 		Scenes.RegisterAll();
 		HostData.Fresh();
 		new DbAccess().GetEntrataShow();
-		// TEMP until the Base scene joins the news
-		StandIn.RegisterScene("Base", () => {
-			BaseScene.Build();
-			if (UnityEngine.Object.FindObjectOfType(typeof(CalnezaNewsController)) == null)
-				NewsPrefabs.AddNews(GameObject.Find("Controller"), Scenes.NewsUrl);
-		});
 	}
 
 	[Fact]
@@ -100,16 +94,11 @@ public class NewsTests : IClassFixture<WeatherService>
 	public void WithoutAnAnswerTheCachedOneShowsElseThePopupGoes()
 	{
 		Fresh();
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		deadPort = ((IPEndPoint)free.LocalEndpoint).Port;
-		string dead = "http://127.0.0.1:" + deadPort + "/news/GetNews";
-		free.Stop();
-		Assert.True(Ask(App, dead) == null);
+		Assert.True(Ask(App, Dead) == null);
 		Assert.True(Shown(Ask(App, url)));
 		Assert.False(PlayerPrefs.HasKey("jsonCached"));
 		Assert.True(Shown(Ask(App, url)));
-		Assert.True(Shown(Ask(App, dead)));
+		Assert.True(Shown(Ask(App, Dead)));
 		Assert.Equal(3, PlayerPrefs.GetInt("seenToday"));
 	}
 
@@ -120,10 +109,20 @@ public class NewsTests : IClassFixture<WeatherService>
 		PopUpCalnezaNews news = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("scene/News"))).GetComponent<PopUpCalnezaNews>();
 		news.serverGetNews = server;
 		news.SearchNews(app, platform, "480_720", "it_IT", "PORTRAIT", 10);
-		if (server.Contains(":" + deadPort + "/"))
+		if (server == Dead)
 			StandIn.Wait(10.5f);
 		Until(() => news == null || Shown(news) || news.getLastError() != null);
 		return news;
+	}
+
+	// A port nothing listens on.
+	static string DeadUrl()
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		return "http://127.0.0.1:" + port + "/news/GetNews";
 	}
 
 	static bool Shown(PopUpCalnezaNews news)

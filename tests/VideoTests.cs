@@ -47,11 +47,10 @@ public class VideoTests
 		return Discs().Select(t => (ButtonClickedEreditaCdClick)t.GetComponent(typeof(ButtonClickedEreditaCdClick))).Where(c => c != null).Select(c => c.number).ToList();
 	}
 
-	static ButtonClickedEreditaBazCode Panel()
+	static void Panel()
 	{
 		StandIn.Tap("Code");
 		StandIn.Frames(2);
-		return (ButtonClickedEreditaBazCode)StandIn.Find("codex").GetComponent(typeof(ButtonClickedEreditaBazCode));
 	}
 
 	static bool Shows(GameObject tile, string state)
@@ -77,6 +76,7 @@ public class VideoTests
 		foreach (char c in code)
 			StandIn.Tap(c.ToString());
 		StandIn.Tap("1Invio");
+		StandIn.Wait(1.2f);
 	}
 
 	[Fact]
@@ -125,7 +125,6 @@ public class VideoTests
 		Locked(6);
 		Assert.NotNull(StandIn.Find("TastieraSblocco(Clone)"));
 		Type("FRAGILE");
-		StandIn.Wait(1.2f);
 
 		Assert.Equal(1, PlayerPrefs.GetInt("PuntataUnlock6"));
 		Assert.NotNull(StandIn.Find("PopUpcodeEsatto6(Clone)"));
@@ -241,7 +240,6 @@ public class VideoTests
 			Panel();
 			Locked(i + 5);
 			Type(codici[i]);
-			StandIn.Wait(1.2f);
 			Assert.NotNull(StandIn.Find("PopUpcodeEsatto" + (i + 5) + "(Clone)"));
 			Assert.Equal(suonerie[i], PlayerPrefs.GetInt("numeroSuonerie", 2));
 		}
@@ -253,12 +251,10 @@ public class VideoTests
 		Section();
 		Panel();
 		GameObject tile = Locked(7);
-		StandIn.Tap("1Invio");
-		StandIn.Wait(1.2f);
+		Type("");
 		Assert.NotNull(StandIn.Find("TastieraSblocco(Clone)"));
 		Assert.Null(StandIn.Find("PopUpInserisciCodeErrato(Clone)"));
 		Type("PIEDE");
-		StandIn.Wait(1.2f);
 		Assert.NotNull(StandIn.Find("PopUpInserisciCodeErrato(Clone)"));
 		Assert.Null(StandIn.Find("TastieraSblocco(Clone)"));
 		Assert.Equal(0, PlayerPrefs.GetInt("PuntataUnlock7"));

@@ -18,6 +18,7 @@ public static class BaseScene
 		GameObject controller = new GameObject("Controller");
 		controller.tag = "ControllerUpdateTag";
 		Make.Add<TouchController>(controller);
+		NewsPrefabs.AddNews(controller, Scenes.NewsUrl);
 
 		GestoreAnimazioniBaz gestore = Baz();
 
