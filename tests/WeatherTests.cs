@@ -35,6 +35,7 @@ public class WeatherTests : IClassFixture<WeatherService>, IDisposable
 	public WeatherTests(WeatherService service)
 	{
 		Scenes.WeatherUrl = service.Url;
+		Scenes.NewsUrl = service.Url + "/none"; // no news popup over the weather
 	}
 
 	public void Dispose()
@@ -159,9 +160,6 @@ public class WeatherTests : IClassFixture<WeatherService>, IDisposable
 		StandIn.LoadLevel("Base");
 		StandIn.Frames(2);
 		StandIn.Drag("PianoTouch", 600, 0);
-		GameObject h = StandIn.Find("HabitatMeteo(Clone)"); // TEMP until the Base scene joins the weather
-		if (h.GetComponent("MeteoMiniApp") == null) WeatherPrefabs.AddMeteo(h);
-		((MeteoMiniApp)h.GetComponent("MeteoMiniApp")).url = Scenes.WeatherUrl;
 	}
 
 	// Baz speaks, then the keyboard comes.

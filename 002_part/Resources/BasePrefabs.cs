@@ -20,7 +20,9 @@ public static class BasePrefabs
 	[Prefab("scene/HabitatMeteo")]
 	public static GameObject HabitatMeteo()
 	{
-		return Habitat("HabitatMeteo");
+		GameObject root = Habitat("HabitatMeteo");
+		WeatherPrefabs.AddMeteo(root);
+		return root;
 	}
 
 	[Prefab("scene/HabitatDj")]

@@ -79,6 +79,7 @@ public static class BaseScene
 			(GameObject)Resources.Load("scene/HabitatMeteo"),
 			(GameObject)Resources.Load("scene/HabitatDj"),
 			(GameObject)Resources.Load("scene/HabitatKarate") };
+		((MeteoMiniApp)gestore.habitat[1].GetComponent("MeteoMiniApp")).url = Scenes.WeatherUrl;
 		gestore.sezioneVideo = (GameObject)Resources.Load("scene/SezioneVideo");
 		gestore.telefono = (GameObject)Resources.Load("scene/Telefono");
 		return gestore;
