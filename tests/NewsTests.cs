@@ -73,7 +73,7 @@ public class NewsTests : IClassFixture<WeatherService>
 		Assert.Equal(1, PlayerPrefs.GetInt("reqSinceLastSeen"));
 		Assert.True(Shown(Ask(App, url)));
 		// Another news, already expired: the counters start again but it does not show.
-		Assert.True(Ask("MINIBAZ_1_ANDROID", url) == null);
+		Assert.True(Ask("OTHER_APP_ANDROID", url) == null);
 		Assert.Equal(9, PlayerPrefs.GetInt("newsId"));
 		Assert.Equal(0, PlayerPrefs.GetInt("seenToday"));
 		Assert.Equal(100000, PlayerPrefs.GetInt("reqSinceLastSeen"));
@@ -83,11 +83,11 @@ public class NewsTests : IClassFixture<WeatherService>
 	public void ErrorCodesBecomeTheirMessagesAndShowNothing()
 	{
 		Fresh();
-		PopUpCalnezaNews unknown = Ask("MINIBAZ_9_ANDROID", url);
+		PopUpCalnezaNews unknown = Ask("UNKNOWN_APP_ANDROID", url);
 		Assert.Equal("error 1003: Applicazione non trovata nel database", unknown.getLastError());
 		Assert.False(unknown.cameraReference.enabled);
-		Assert.Equal("error 1041: Nessuna news trovata", Ask("MINIBAZ_2_IOS", url, "IOS").getLastError());
-		Assert.Equal("error 1011: L?applicazione e la piattaforma non corrispondono", Ask("MINIBAZ_2_IOS", url).getLastError());
+		Assert.Equal("error 1041: Nessuna news trovata", Ask("OTHER_APP_IOS", url, "IOS").getLastError());
+		Assert.Equal("error 1011: L?applicazione e la piattaforma non corrispondono", Ask("OTHER_APP_IOS", url).getLastError());
 	}
 
 	[Fact]

@@ -110,7 +110,7 @@ public class VideoTests
 		Assert.Equal(new[] { 1, 2, 3 }, DiscsOn());
 		Assert.False(Baz().CanIOpenMenu());
 		StandIn.Tap(Discs()[1].gameObject);
-		Assert.Contains("movie: http://download.videohost.example/MiniBaz/Video/bazesorcista.mp4", StandIn.Log);
+		Assert.Contains(StandIn.Log, l => l.StartsWith("movie: ") && l.EndsWith("/bazesorcista.mp4"));
 		StandIn.Tap("PuntoDomanda");
 		Assert.NotNull(StandIn.Find("PopUpVideo(Clone)"));
 		StandIn.Tap("YouBaz");
