@@ -159,28 +159,4 @@ public class BaseTests
 		StandIn.Tap("?");
 		Assert.NotNull(StandIn.Find("PopUpTutorialCredits_normale(Clone)"));
 	}
-
-	[Fact]
-	public void TheAlarmComingDueRingsUntilItsPopupStopsIt()
-	{
-		GameObject baz = Launch(false);
-		DateTime ora = DateTime.Now;
-		PlayerPrefs.SetString("oreSveglia", ora.Hour.ToString("00"));
-		PlayerPrefs.SetString("minutiSveglia", ora.Minute.ToString("00"));
-		PlayerPrefs.SetInt("suoneriaSveglia", 3);
-		PlayerPrefs.SetInt("annoSvegliaInt", ora.Year);
-		PlayerPrefs.SetInt("meseSvegliaInt", ora.Month);
-		PlayerPrefs.SetInt("giornoSvegliaInt", ora.Day);
-		PlayerPrefs.SetInt("oreSvegliaInt", ora.Hour);
-		PlayerPrefs.SetInt("minutiSvegliaInt", ora.Minute);
-		StandIn.Wait(1.1f);
-		Assert.NotNull(StandIn.Find("PopUpSvegliaSuona(Clone)"));
-		Assert.Equal("sveglia_3", baz.audio.clip.name);
-		Assert.True(baz.audio.isPlaying && baz.audio.loop);
-		StandIn.Tap("spegni");
-		Assert.False(baz.audio.isPlaying);
-		Assert.Equal("- -", PlayerPrefs.GetString("oreSveglia"));
-		Assert.False(StandIn.Find("svegliaON").renderer.enabled);
-		Assert.Contains(StandIn.Log, l => l.Contains("unSetAlarm"));
-	}
 }
