@@ -122,34 +122,14 @@ public static class VideoPrefabs
 		return tile;
 	}
 
-	// The code keyboard, 5 units in front of the camera: keys named by their letters on layer 8, in front of
-	// 1Sfondo; its box on layer 0 takes the touches.
+	// The code keyboard, laid out as the weather's.
 	[Prefab("scene/TastieraSblocco")]
 	public static GameObject TastieraSblocco()
 	{
-		GameObject root = new GameObject("TastieraSblocco");
-		GameObject tastiera = Build.Box(root, "TastieraCodice", new Vector3(0, 0, -5), new Vector3(6.4f, 3.6f, 0.1f), "Tastiera", 0);
-		((BoxCollider)tastiera.collider).center = new Vector3(0, -1, 0);
-		Build.Add<Animation>(tastiera);
-		ButtonClickedEreditaTastieraSblocco b = Build.Add<ButtonClickedEreditaTastieraSblocco>(tastiera);
-		Build.Box(tastiera, "1Sfondo", new Vector3(0, -1, 0.2f), new Vector3(6.4f, 3.6f, 0.1f), "Untagged", 8);
-		GameObject testo = Tasto(tastiera, "1Testo", -0.4f, 0.3f, 5);
-		Build.Add<MeshRenderer>(testo);
-		b.text = Build.Add<TextMesh>(testo);
-		string[] righe = { "QWERTYUIOP", "ASDFGHJKL", "ZXCVBNM" };
-		for (int r = 0; r < righe.Length; r++)
-			for (int i = 0; i < righe[r].Length; i++)
-				Tasto(tastiera, righe[r][i].ToString(), (i - (righe[r].Length - 1) / 2f) * 0.6f, -0.5f - r * 0.6f, 0.55f);
-		Tasto(tastiera, "releaseTastiera", 2.7f, 0.3f, 0.55f);
-		Tasto(tastiera, "1Cancella", -2.4f, -2.3f, 1.2f);
-		Tasto(tastiera, "1Spazio", 0, -2.3f, 2.4f);
-		Tasto(tastiera, "1Invio", 2.4f, -2.3f, 1.2f);
-		return root;
-	}
-
-	static GameObject Tasto(GameObject tastiera, string name, float x, float y, float width)
-	{
-		return Build.Box(tastiera, name, new Vector3(x, y, 0), new Vector3(width, 0.55f, 0.1f), "Untagged", 8);
+		TextMesh testo;
+		GameObject tastiera = WeatherPrefabs.Tasti("TastieraSblocco", "TastieraCodice", out testo);
+		Build.Add<ButtonClickedEreditaTastieraSblocco>(tastiera).text = testo;
+		return tastiera.transform.parent.gameObject;
 	}
 
 	[Prefab("popUp/PopUpWifi")]

@@ -8,15 +8,23 @@ public static class WeatherPrefabs
 	[Prefab("scene/Tastiera")]
 	public static GameObject Tastiera()
 	{
-		GameObject root = new GameObject("Tastiera");
-		GameObject tastiera = Build.Box(root, "TastieraMeteo", new Vector3(0, 0, -5), new Vector3(6.4f, 3.6f, 0.1f), "Tastiera", 0);
+		TextMesh testo;
+		GameObject tastiera = Tasti("Tastiera", "TastieraMeteo", out testo);
+		Build.Add<ButtonClickedEreditaTastiera>(tastiera).text = testo;
+		return tastiera.transform.parent.gameObject;
+	}
+
+	// A keyboard's touch box under its root, with its 1Sfondo, its 1Testo and its keys: the weather's and
+	// the episode codes' keyboards share it.
+	public static GameObject Tasti(string name, string boxName, out TextMesh testo)
+	{
+		GameObject tastiera = Build.Box(new GameObject(name), boxName, new Vector3(0, 0, -5), new Vector3(6.4f, 3.6f, 0.1f), "Tastiera", 0);
 		((BoxCollider)tastiera.collider).center = new Vector3(0, -1, 0);
 		Build.Add<Animation>(tastiera);
-		ButtonClickedEreditaTastiera b = Build.Add<ButtonClickedEreditaTastiera>(tastiera);
 		Build.Box(tastiera, "1Sfondo", new Vector3(0, -1, 0.2f), new Vector3(6.4f, 3.6f, 0.1f), "Untagged", 8);
-		GameObject testo = Build.Box(tastiera, "1Testo", new Vector3(-0.4f, 0.3f, 0), new Vector3(5, 0.5f, 0.1f), "Untagged", 8);
-		Build.Add<MeshRenderer>(testo);
-		b.text = Build.Add<TextMesh>(testo);
+		GameObject riga = Tasto(tastiera, "1Testo", new Vector3(-0.4f, 0.3f, 0), 5);
+		Build.Add<MeshRenderer>(riga);
+		testo = Build.Add<TextMesh>(riga);
 		string[] righe = { "QWERTYUIOP", "ASDFGHJKL", "ZXCVBNM" };
 		for (int r = 0; r < righe.Length; r++)
 			for (int i = 0; i < righe[r].Length; i++)
@@ -25,12 +33,12 @@ public static class WeatherPrefabs
 		Tasto(tastiera, "1Cancella", new Vector3(-2.4f, -2.3f, 0), 1.2f);
 		Tasto(tastiera, "1Spazio", new Vector3(0, -2.3f, 0), 2.4f);
 		Tasto(tastiera, "1Invio", new Vector3(2.4f, -2.3f, 0), 1.2f);
-		return root;
+		return tastiera;
 	}
 
-	static void Tasto(GameObject tastiera, string name, Vector3 position, float width)
+	static GameObject Tasto(GameObject tastiera, string name, Vector3 position, float width)
 	{
-		Build.Box(tastiera, name, position, new Vector3(width, 0.55f, 0.1f), "Untagged", 8);
+		return Build.Box(tastiera, name, position, new Vector3(width, 0.55f, 0.1f), "Untagged", 8);
 	}
 
 	// The forecast view of the meteo habitat: called by the habitat's builder; hidden until a forecast comes.
