@@ -86,7 +86,7 @@ public static class Program
 					if (go != null && go.active)
 						StandIn.Tap(go);
 				break;
-			case "hold": StandIn.Hold(a[0], Num(a[1])); break;
+			case "hold": StandIn.Hold(a[0], Num(a[1]), a.Length > 2 ? a[2] : null); break;
 			case "drag": StandIn.Drag(a[0], Num(a[1]), Num(a[2])); break;
 			case "pinch": StandIn.Pinch(a[0], Num(a[1])); break;
 			case "type":

@@ -95,13 +95,17 @@ namespace UnityEngine
 			Step();
 		}
 
-		public static void Hold(string name, float seconds)
+		// With onto, the finger then slides in 5 steps to where that object shows, and lifts there.
+		public static void Hold(string name, float seconds, string onto = null)
 		{
 			Vector2 p = ScreenPointOf(Named(name));
 			Step(MakeTouch(0, p, TouchPhase.Began, Vector2.zero));
 			for (float t = FrameTime; t < seconds - 1e-4f; t += FrameTime)
 				Step(MakeTouch(0, p, TouchPhase.Stationary, Vector2.zero));
-			Step(MakeTouch(0, p, TouchPhase.Ended, Vector2.zero));
+			Vector2 q = onto == null ? p : ScreenPointOf(Named(onto));
+			for (int i = 1; i <= 5 && onto != null; i++)
+				Step(MakeTouch(0, Vector2.Lerp(p, q, i / 5f), TouchPhase.Moved, (q - p) / 5));
+			Step(MakeTouch(0, q, TouchPhase.Ended, Vector2.zero));
 			Step();
 		}
 
