@@ -36,7 +36,7 @@ public class AlarmTests
 	}
 
 	// An alarm stored as the panel's confirm stores it.
-	static void Store(DateTime when)
+	internal static void Store(DateTime when)
 	{
 		PlayerPrefs.SetString("oreSveglia", when.Hour.ToString("00"));
 		PlayerPrefs.SetString("minutiSveglia", when.Minute.ToString("00"));

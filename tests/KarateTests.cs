@@ -133,15 +133,7 @@ public class KarateTests
 	public void AlarmComingDuePausesTheRoundUntilItsButton()
 	{
 		Play(1);
-		DateTime due = DateTime.Now.AddMinutes(-1);
-		PlayerPrefs.SetString("oreSveglia", due.ToString("HH"));
-		PlayerPrefs.SetString("minutiSveglia", due.ToString("mm"));
-		PlayerPrefs.SetInt("suoneriaSveglia", 3);
-		PlayerPrefs.SetInt("annoSvegliaInt", due.Year);
-		PlayerPrefs.SetInt("meseSvegliaInt", due.Month);
-		PlayerPrefs.SetInt("giornoSvegliaInt", due.Day);
-		PlayerPrefs.SetInt("oreSvegliaInt", due.Hour);
-		PlayerPrefs.SetInt("minutiSvegliaInt", due.Minute);
+		AlarmTests.Store(DateTime.Now.AddMinutes(-1));
 		StandIn.Wait(1);
 
 		Assert.Equal(KarateBazState.InSveglia, KarateBaz.state);

@@ -150,11 +150,16 @@ public class GestoreAnimazioniBaz : MonoBehaviour {
 		assetBundle.Unload(true);
 	}
 	
-	void ControllaSveglia() {
-		if (svegliaSuona || PlayerPrefs.GetString("oreSveglia", "- -") == "- -")
-			return;
+	// An alarm is set, stored as the panel's confirm stores it, and its date and time have come.
+	public static bool SvegliaDovuta() {
+		if (PlayerPrefs.GetString("oreSveglia", "- -") == "- -")
+			return false;
 		DateTime sveglia = new DateTime(PlayerPrefs.GetInt("annoSvegliaInt", 0), PlayerPrefs.GetInt("meseSvegliaInt", 0), PlayerPrefs.GetInt("giornoSvegliaInt", 0), PlayerPrefs.GetInt("oreSvegliaInt", 0), PlayerPrefs.GetInt("minutiSvegliaInt", 0), 0);
-		if (DateTime.Compare(DateTime.Now, sveglia) < 0)
+		return DateTime.Compare(DateTime.Now, sveglia) >= 0;
+	}
+	
+	void ControllaSveglia() {
+		if (svegliaSuona || !SvegliaDovuta())
 			return;
 		svegliaSuona = true;
 		ImpostaNextAudio("sveglia_" + PlayerPrefs.GetInt("suoneriaSveglia"));

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -16,14 +15,12 @@ public class KarateBazLoad : MonoBehaviour
 
 	void Update()
 	{
-		if (!karateBazIsLoad || KarateBaz.state != KarateBazState.InRound || PlayerPrefs.GetString("oreSveglia", "- -") == "- -")
+		if (!karateBazIsLoad || KarateBaz.state != KarateBazState.InRound || !GestoreAnimazioniBaz.SvegliaDovuta())
 		{
 			return;
 		}
-		// The alarm is stored as the panel's confirm does: its date and time, and the ringtone index.
-		DateTime sveglia = new DateTime(PlayerPrefs.GetInt("annoSvegliaInt", 0), PlayerPrefs.GetInt("meseSvegliaInt", 0), PlayerPrefs.GetInt("giornoSvegliaInt", 0), PlayerPrefs.GetInt("oreSvegliaInt", 0), PlayerPrefs.GetInt("minutiSvegliaInt", 0), 0);
 		KarateBaz karateBaz = (KarateBaz)FindObjectOfType(typeof(KarateBaz));
-		if (DateTime.Compare(DateTime.Now, sveglia) < 0 || karateBaz == null)
+		if (karateBaz == null)
 		{
 			return;
 		}
