@@ -18,6 +18,8 @@ public class KarateTests
 		KarateBaz karate = (KarateBaz)StandIn.Find("KarateBaz").GetComponent(typeof(KarateBaz));
 		karate.debugInitialLevel = level;
 		StandIn.Frame();
+		Assert.NotNull(StandIn.Find("instructions(Clone)"));
+		Assert.Equal(KarateBazState.InInstructionsScreen, KarateBaz.state);
 		StandIn.Tap("btn_play");
 		StandIn.Wait(2.1f);
 	}
@@ -139,6 +141,7 @@ public class KarateTests
 		Assert.Equal(KarateBazState.InSveglia, KarateBaz.state);
 		Assert.Equal("sveglia_3", StandIn.Find("mainCamera").audio.clip.name);
 		Assert.Equal("- -", PlayerPrefs.GetString("oreSveglia"));
+		Assert.Contains(StandIn.Log, l => l.Contains("AndroidAlarmPlugin.unSetAlarm("));
 		float paused = Timer();
 
 		StandIn.Tap("btn_ok");
@@ -148,27 +151,15 @@ public class KarateTests
 		Assert.True(Timer() < paused);
 	}
 
-	[Theory]
-	[InlineData(960, 640, 1.15f)]
-	[InlineData(640, 1136, 1.3f)]
-	public void CameraHeightFollowsTheDeviceOfTheScreen(int width, int height, float y)
+	[Fact]
+	public void CameraHeightIsTheAndroidOne()
 	{
 		StandIn.Reset();
 		Scenes.RegisterAll();
 		HostData.Fresh();
-		StandIn.ScreenWidth = width;
-		StandIn.ScreenHeight = height;
-		try
-		{
-			StandIn.LoadLevel("KarateBaz");
-			StandIn.Frame();
-			Assert.Equal(y, StandIn.Find("mainCamera").transform.position.y, 3);
-		}
-		finally
-		{
-			StandIn.ScreenWidth = 960;
-			StandIn.ScreenHeight = 640;
-		}
+		StandIn.LoadLevel("KarateBaz");
+		StandIn.Frame();
+		Assert.Equal(1.15f, StandIn.Find("mainCamera").transform.position.y, 3);
 	}
 
 	[Theory]

@@ -1,22 +1,24 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // The news popup against the service stand-in (started by WeatherService on a free port).
 [Collection("engine")]
-public class NewsTests : IClassFixture<WeatherService>
+public class NewsTests : IClassFixture<WeatherService>, IDisposable
 {
 	const string App = "MINIBAZ_2_ANDROID";
-	static readonly string Dead = DeadUrl();
 	readonly string url;
 
 	public NewsTests(WeatherService service)
 	{
 		url = Scenes.NewsUrl = service.Url.Replace("/weather", "/news/GetNews");
+	}
+
+	public void Dispose()
+	{
+		StandIn.Online = true;
 	}
 
 	static void Fresh()
@@ -91,38 +93,31 @@ public class NewsTests : IClassFixture<WeatherService>
 	}
 
 	[Fact]
-	public void WithoutAnAnswerTheCachedOneShowsElseThePopupGoes()
+	public void OfflineTheCachedAnswerShowsElseThePopupGoes()
 	{
 		Fresh();
-		Assert.True(Ask(App, Dead) == null);
+		StandIn.Online = false;
+		Assert.True(Ask(App, url) == null);
+		StandIn.Online = true;
 		Assert.True(Shown(Ask(App, url)));
 		Assert.False(PlayerPrefs.HasKey("jsonCached"));
 		Assert.True(Shown(Ask(App, url)));
-		Assert.True(Shown(Ask(App, Dead)));
+		StandIn.Online = false;
+		Assert.True(Shown(Ask(App, url)));
 		Assert.Equal(3, PlayerPrefs.GetInt("seenToday"));
 	}
 
 	// A popup of the news prefab asking the service for the app's news, until it shows, errs or goes
-	// (past its 10 s when the service does not answer).
+	// (past its 10 s offline).
 	static PopUpCalnezaNews Ask(string app, string server, string platform = "ANDROID")
 	{
 		PopUpCalnezaNews news = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("scene/News"))).GetComponent<PopUpCalnezaNews>();
 		news.serverGetNews = server;
 		news.SearchNews(app, platform, "480_720", "it_IT", "PORTRAIT", 10);
-		if (server == Dead)
+		if (!StandIn.Online)
 			StandIn.Wait(10.5f);
 		Until(() => news == null || Shown(news) || news.getLastError() != null);
 		return news;
-	}
-
-	// A port nothing listens on.
-	static string DeadUrl()
-	{
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		return "http://127.0.0.1:" + port + "/news/GetNews";
 	}
 
 	static bool Shown(PopUpCalnezaNews news)

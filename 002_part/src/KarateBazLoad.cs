@@ -29,6 +29,7 @@ public class KarateBazLoad : MonoBehaviour
 		PlayerPrefs.SetString("oreSveglia", "- -");
 		PlayerPrefs.SetString("minutiSveglia", "- -");
 		PlayerPrefs.SetInt("suoneriaSveglia", 0);
+		BazSveglia_android.AndroidPluginUnSetAlarm();
 		karateBaz.StartCoroutine(karateBaz.sveglia(suoneria));
 	}
 }

@@ -22,10 +22,6 @@ public static class KarateBazScene
 		karate.audioStickCatch = Pool("stickCatch");
 		karate.audioBackground = Pool("background")[0];
 
-		// The game's camera height follows the device; tall screens get the "iPhone" one.
-		if (Screen.height / (float)Screen.width >= 1.55f)
-			((MobileUtils)new GameObject("MobileUtils").AddComponent(typeof(MobileUtils))).overrideDeviceName = "iPhone";
-
 		if (FlurryController.instance == null)
 		{
 			GameObject analytics = new GameObject("Analytics");

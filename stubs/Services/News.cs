@@ -2,12 +2,11 @@
 // "content", its JsonRequest) from data/news.json, news by app code; /news/image/ID.png is that news's image.
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.Json;
 using System.Web;
+using BigGustave;
 
 static class News
 {
@@ -89,47 +88,13 @@ static class News
 	{
 		const int w = 32, h = 48;
 		float k = 640f / h;
-		MemoryStream raw = new MemoryStream();
-		using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-			for (int y = 0; y < h; y++)
+		PngBuilder png = PngBuilder.Create(w, h, false);
+		for (int y = 0; y < h; y++)
+			for (int x = 0; x < w; x++)
 			{
-				z.WriteByte(0);
-				for (int x = 0; x < w; x++)
-				{
-					bool area = n.areas.Any(a => x * k >= a.originX && x * k < a.originX + a.width && y * k >= a.originY && y * k < a.originY + a.height);
-					z.Write(area ? new byte[] { 255, 255, 255 } : n.color.Select(c => (byte)c).ToArray());
-				}
+				bool area = n.areas.Any(a => x * k >= a.originX && x * k < a.originX + a.width && y * k >= a.originY && y * k < a.originY + a.height);
+				png.SetPixel(area ? new Pixel(255, 255, 255) : new Pixel((byte)n.color[0], (byte)n.color[1], (byte)n.color[2]), x, y);
 			}
-		MemoryStream png = new MemoryStream();
-		png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-		Chunk(png, "IHDR", Be(w).Concat(Be(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
-		Chunk(png, "IDAT", raw.ToArray());
-		Chunk(png, "IEND", new byte[0]);
-		return png.ToArray();
-	}
-
-	static void Chunk(Stream s, string type, byte[] body)
-	{
-		byte[] typed = Encoding.ASCII.GetBytes(type).Concat(body).ToArray();
-		s.Write(Be(body.Length));
-		s.Write(typed);
-		s.Write(Be((int)Crc(typed)));
-	}
-
-	static byte[] Be(int v)
-	{
-		return new byte[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
-	}
-
-	static uint Crc(byte[] bytes)
-	{
-		uint c = 0xFFFFFFFF;
-		foreach (byte b in bytes)
-		{
-			c ^= b;
-			for (int i = 0; i < 8; i++)
-				c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-		}
-		return ~c;
+		return png.Save();
 	}
 }

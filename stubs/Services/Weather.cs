@@ -1,11 +1,10 @@
 // The weather service's part of the service stand-in: a city's forecast from data/cities.json, dated from
-// today, as the JSON the app's weather view reads (?city=) or as the XML ConnectMeteo walks (?weather=).
+// today, as the JSON the app's weather view reads (?city=).
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.Json;
-using System.Xml.Linq;
 
 static class Weather
 {
@@ -18,12 +17,9 @@ static class Weather
 
 	public static bool Handle(HttpListenerContext ctx)
 	{
-		string xml = ctx.Request.QueryString["weather"];
-		string asked = (xml ?? ctx.Request.QueryString["city"] ?? "").Trim();
+		string asked = (ctx.Request.QueryString["city"] ?? "").Trim();
 		City city = data.cities.FirstOrDefault(c => string.Equals(c.name, asked, StringComparison.OrdinalIgnoreCase));
-		if (xml != null)
-			Service.Reply(ctx, 200, "text/xml", Xml(city).ToString());
-		else if (city == null)
+		if (city == null)
 			// Not the forecast's JSON: the app's parser fails on it, logs it and shows no forecast.
 			Service.Reply(ctx, 404, "text/plain", "citta` sconosciuta: " + asked);
 		else
@@ -47,24 +43,5 @@ static class Weather
 	static Code Of(Day d)
 	{
 		return data.codes.First(c => c.code == d.weatherCode);
-	}
-
-	// The old web weather API's form: xml_api_reply/weather with its forecast, or problem_cause for an unknown city.
-	static XElement Xml(City city)
-	{
-		XElement weather = new XElement("weather");
-		if (city == null)
-			weather.Add(D("problem_cause", ""));
-		else
-			weather.Add(new XElement("forecast_information", D("city", city.name), D("forecast_date", DateTime.Today.ToString("yyyy-MM-dd"))),
-				new XElement("current_conditions", D("condition", Of(city.days[0]).desc)),
-				city.days.Select((d, i) => new XElement("forecast_conditions", D("day_of_week", DateTime.Today.AddDays(i).ToString("ddd")),
-					D("low", d.tempMinC), D("high", d.tempMaxC), D("condition", Of(d).desc))));
-		return new XElement("xml_api_reply", new XAttribute("version", 1), weather);
-	}
-
-	static XElement D(string tag, object value)
-	{
-		return new XElement(tag, new XAttribute("data", value));
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get { return StandIn.DataPath; } }
-		public static string loadedLevelName { get; internal set; }
 		public static NetworkReachability internetReachability
 		{
 			get { return !StandIn.Online ? NetworkReachability.NotReachable : StandIn.WiFi ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.ReachableViaCarrierDataNetwork; }

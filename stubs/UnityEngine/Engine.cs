@@ -363,7 +363,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.dead && !go.transform.root.gameObject.keep)
 					Kill(go);
-			Application.loadedLevelName = level;
 			StandIn.Record("level: " + level);
 			loading = true;
 			try

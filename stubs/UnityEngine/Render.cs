@@ -47,10 +47,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		Vector3[] positions = new Vector3[2];
-
-		public void SetPosition (int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition (int index) { return positions[index]; }
+		public void SetPosition (int index, Vector3 position) {}
 	}
 
 	public class TrailRenderer : Renderer

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 
 namespace UnityEngine
 {
@@ -9,7 +10,16 @@ namespace UnityEngine
 	{
 		public static string DataPath = Path.Combine(Path.GetTempPath(), "standin-" + Environment.ProcessId);
 		public static int ScreenWidth = 960, ScreenHeight = 640;
-		public static bool Online = true, WiFi = true;
+		public static bool WiFi = true;
+		static bool online = true;
+		static readonly IWebProxy network = WebRequest.DefaultWebProxy;
+		// Without network no request gets out: a WWW fails at once, and .NET's web requests go to a
+		// proxy whose name does not resolve.
+		public static bool Online
+		{
+			get { return online; }
+			set { online = value; WebRequest.DefaultWebProxy = value ? network : new WebProxy("http://offline.invalid"); }
+		}
 		public static float FrameTime = 1f / 30f;
 		public static readonly List<string> Log = new List<string>();
 
@@ -23,7 +33,6 @@ namespace UnityEngine
 			Time.time = Time.deltaTime = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1;
-			Application.loadedLevelName = null;
 		}
 
 		public static void RegisterScene(string level, Action builder) { Engine.scenes[level] = builder; }

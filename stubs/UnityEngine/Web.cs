@@ -26,6 +26,12 @@ namespace UnityEngine
 		public WWW (string url, byte[] postData, Hashtable headers)
 		{
 			this.url = url;
+			if (!StandIn.Online)
+			{
+				failure = "no network";
+				done = true;
+				return;
+			}
 			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
 			if (postData != null)
 				request.Content = new ByteArrayContent(postData);
@@ -53,7 +59,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return done; } }
 		public string error { get { return failure; } }
-		public byte[] bytes { get { return data; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 
 		// The PNG received; a blank placeholder when it is not one.
