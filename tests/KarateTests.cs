@@ -62,6 +62,18 @@ public class KarateTests
 	}
 
 	[Fact]
+	public void AnUntouchedFlyIsHighlightedLateInTheRoundAndATouchedOneMarked()
+	{
+		Play(1);
+		StandIn.Wait(2.2f);
+		Assert.NotNull(StandIn.Find("flyHighlight(Clone)(Clone)"));
+
+		StandIn.Tap(Flies()[0].gameObject);
+		Assert.NotNull(StandIn.Find("flyTouchedBg(Clone)(Clone)"));
+		Assert.Null(StandIn.Find("flyHighlight(Clone)(Clone)"));
+	}
+
+	[Fact]
 	public void TimeoutShowsTheResultsWhoseButtonsReplayOrLeave()
 	{
 		Play(1);
@@ -160,6 +172,14 @@ public class KarateTests
 		StandIn.LoadLevel("KarateBaz");
 		StandIn.Frame();
 		Assert.Equal(1.15f, StandIn.Find("mainCamera").transform.position.y, 3);
+	}
+
+	[Fact]
+	public void ADeviceOverrideLeftBlankLeavesTheDetectedDevice()
+	{
+		StandIn.Reset();
+		((MobileUtils)new GameObject("utils").AddComponent(typeof(MobileUtils))).overrideDeviceName = "";
+		Assert.Equal("Android", MobileUtils.DeviceName());
 	}
 
 	[Theory]

@@ -6,10 +6,10 @@ public class MobileUtils : MonoBehaviour {
 
     public static string DeviceName () {
         
-        // A MobileUtils in the scene with a non-null override takes precedence over hardware
+        // A MobileUtils in the scene with a non-empty override takes precedence over hardware
         // detection.
         MobileUtils utils = (MobileUtils)FindObjectOfType(typeof(MobileUtils));
-        if (utils != null && utils.overrideDeviceName != null) {
+        if (utils != null && !string.IsNullOrEmpty(utils.overrideDeviceName)) {
             return utils.overrideDeviceName;
         }
         
