@@ -385,7 +385,7 @@ public class KarateBaz : MonoBehaviour, ExitButtonDelegate, ExitConfermationDele
                 playRandomAudio(audioCombo); //play combo audio
                 lastComboTime = Time.time;
             }
-            else if (lastComboTime < Time.time + 2) {
+            else if (lastComboTime + 2 < Time.time) {
                 playRandomAudio(audioFlyCatch);
             }
             lastCatchTime = Time.time;
