@@ -60,19 +60,20 @@ public class NewsTests : IClassFixture<WeatherService>, IDisposable
 		{
 			Assert.True(Shown(Ask(App, url)));
 			Assert.Equal(i, PlayerPrefs.GetInt("seenToday"));
+			// Seen: the requests since start again at 0, so with a delay of 1 the next one skips it.
+			Assert.Equal(0, PlayerPrefs.GetInt("reqSinceLastSeen"));
+			Assert.True(Ask(App, url) == null);
+			Assert.Equal(1, PlayerPrefs.GetInt("reqSinceLastSeen"));
 		}
 		Assert.Equal(12, PlayerPrefs.GetInt("newsId"));
 		Assert.True(Ask(App, url) == null);
-		Assert.Equal(100003, PlayerPrefs.GetInt("reqSinceLastSeen"));
 		PlayerPrefs.SetString("today", DateTime.Today.AddDays(-1).ToString());
 		Assert.True(Shown(Ask(App, url)));
 		Assert.Equal(1, PlayerPrefs.GetInt("seenToday"));
+		PlayerPrefs.SetInt("reqSinceLastSeen", 1);
 		PlayerPrefs.SetString("firstSeen", DateTime.Today.AddDays(-7).ToString());
 		Assert.True(Ask(App, url) == null);
 		PlayerPrefs.SetString("firstSeen", DateTime.Today.AddDays(-6).ToString());
-		PlayerPrefs.SetInt("reqSinceLastSeen", 0);
-		Assert.True(Ask(App, url) == null);
-		Assert.Equal(1, PlayerPrefs.GetInt("reqSinceLastSeen"));
 		Assert.True(Shown(Ask(App, url)));
 		// Another news, already expired: the counters start again but it does not show.
 		Assert.True(Ask("OTHER_APP_ANDROID", url) == null);
@@ -93,7 +94,7 @@ public class NewsTests : IClassFixture<WeatherService>, IDisposable
 	}
 
 	[Fact]
-	public void OfflineTheCachedAnswerShowsElseThePopupGoes()
+	public void WithoutAnAnswerTheCachedOneShowsElseThePopupGoesAndAFailedImageShowsNothing()
 	{
 		Fresh();
 		StandIn.Online = false;
@@ -101,22 +102,27 @@ public class NewsTests : IClassFixture<WeatherService>, IDisposable
 		StandIn.Online = true;
 		Assert.True(Shown(Ask(App, url)));
 		Assert.False(PlayerPrefs.HasKey("jsonCached"));
-		Assert.True(Shown(Ask(App, url)));
+		Assert.True(Ask(App, url) == null);
+		Assert.True(Shown(Ask(App, url.Replace("GetNews", "none"))));
+		Assert.Equal(2, PlayerPrefs.GetInt("seenToday"));
+		PlayerPrefs.SetInt("reqSinceLastSeen", 1);
+		// Offline the cached answer's image can't come: nothing shows, nothing is counted.
 		StandIn.Online = false;
-		Assert.True(Shown(Ask(App, url)));
-		Assert.Equal(3, PlayerPrefs.GetInt("seenToday"));
+		Assert.True(Ask(App, url) == null);
+		Assert.Equal(2, PlayerPrefs.GetInt("seenToday"));
+		Assert.Equal(1, PlayerPrefs.GetInt("reqSinceLastSeen"));
 	}
 
 	// A popup of the news prefab asking the service for the app's news, until it shows, errs or goes
-	// (past its 10 s offline).
+	// (within its 10 s timeout).
 	static PopUpCalnezaNews Ask(string app, string server, string platform = "ANDROID")
 	{
+		float asked = Time.time;
 		PopUpCalnezaNews news = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("scene/News"))).GetComponent<PopUpCalnezaNews>();
 		news.serverGetNews = server;
 		news.SearchNews(app, platform, "480_720", "it_IT", "PORTRAIT", 10);
-		if (!StandIn.Online)
-			StandIn.Wait(10.5f);
 		Until(() => news == null || Shown(news) || news.getLastError() != null);
+		Assert.True(Time.time - asked < 10);
 		return news;
 	}
 

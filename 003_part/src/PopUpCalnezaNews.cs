@@ -93,6 +93,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 	private byte[] dataCallback = null;
 	private string responseString = null;
 	private string lastError = string.Empty;
+	private bool connectionFailed = false;
 	
 	
 	//UTILS
@@ -112,9 +113,9 @@ public class PopUpCalnezaNews : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Polls responseString once per frame until the worker-thread callbacks fill it or the timeout
-	/// passes. On timeout it falls back to the last cached reply. With no cached reply it raises
-	/// ConnectionTimeoutEvent and destroys the popup.
+	/// Polls responseString once per frame until the worker-thread callbacks fill it, the connection
+	/// fails or the timeout passes. Without a reply it falls back to the last cached reply. With no
+	/// cached reply it raises ConnectionError or ConnectionTimeoutEvent and destroys the popup.
 	/// </summary>
 	private IEnumerator MakeRequest(string uri, string method, WebProxy proxy, string json, float timeout) 
 	{
@@ -149,7 +150,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		
 		// Time.time is in seconds, so with the default timeout of 15 this waits about 15 seconds
 		// of game time.
-		while(responseString == null && Time.time-time < timeout)
+		while(responseString == null && !connectionFailed && Time.time-time < timeout)
 		{
 			yield return null;
 		}
@@ -171,7 +172,9 @@ public class PopUpCalnezaNews : MonoBehaviour {
 			else
 			{
 				responseString = null;
-				if(ConnectionTimeoutEvent != null)
+				if(connectionFailed && ConnectionError != null)
+					ConnectionError();
+				else if(!connectionFailed && ConnectionTimeoutEvent != null)
 					ConnectionTimeoutEvent();
 				Destroy(gameObject);
 			}
@@ -189,12 +192,21 @@ public class PopUpCalnezaNews : MonoBehaviour {
 
 	/// <summary>
 	/// Runs on a worker thread. It writes the form body and then chains the response request, so
-	/// responseString is only set after both steps succeed.
+	/// responseString is only set after both steps succeed; a failed step sets connectionFailed.
 	/// </summary>
 	private void GetRequestStreamCallback(IAsyncResult asynchronousResult)
 	{
 		HttpWebRequest webRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-		Stream postStream = webRequest.EndGetRequestStream(asynchronousResult);
+		Stream postStream;
+		try
+		{
+			postStream = webRequest.EndGetRequestStream(asynchronousResult);
+		}
+		catch(WebException)
+		{
+			connectionFailed = true;
+			return;
+		}
 		postStream.Write(dataCallback, 0, dataCallback.Length);
 		postStream.Close();
 		webRequest.BeginGetResponse(new AsyncCallback(GetResponseCallback), webRequest);
@@ -203,7 +215,19 @@ public class PopUpCalnezaNews : MonoBehaviour {
 	private void GetResponseCallback(IAsyncResult asynchronousResult)
 	{
 		HttpWebRequest webRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-		HttpWebResponse response = (HttpWebResponse)webRequest.EndGetResponse(asynchronousResult);
+		HttpWebResponse response;
+		try
+		{
+			response = (HttpWebResponse)webRequest.EndGetResponse(asynchronousResult);
+		}
+		catch(WebException e)
+		{
+			// An HTTP error or a failed connection; this ends the polling loop in MakeRequest.
+			if(e.Response != null)
+				e.Response.Close();
+			connectionFailed = true;
+			return;
+		}
 		Stream streamResponse = response.GetResponseStream();
 		StreamReader streamRead = new StreamReader( streamResponse );
 		// Setting this ends the polling loop in MakeRequest.
@@ -412,6 +436,14 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		
 		yield return www;
 		
+		// A failed download shows nothing and leaves the counters, as a refused permission does.
+		if(www.error != null)
+		{
+			www.Dispose();
+			Destroy(gameObject);
+			yield break;
+		}
+		
 		Texture2D  t = www.texture;
 		www.Dispose();
 		
@@ -438,9 +470,8 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		int seenToday = PlayerPrefs.GetInt("seenToday");
 		PlayerPrefs.SetInt("seenToday",++seenToday);
 
-		//aumento timer N request since last seen
-		int reqSinceLastSeen = PlayerPrefs.GetInt("reqSinceLastSeen");
-		PlayerPrefs.SetInt("reqSinceLastSeen",++reqSinceLastSeen);
+		//azzero N request since last seen
+		PlayerPrefs.SetInt("reqSinceLastSeen",0);
 
 		//delete key news id
 		PlayerPrefs.DeleteKey("newsId");
