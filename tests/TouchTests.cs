@@ -80,6 +80,32 @@ public class TouchTests
 	}
 
 	[Fact]
+	public void WithoutMultiTouchOnlyTheFirstTouchCountsAndDisablingCancelsHeldTouches()
+	{
+		Fresh();
+		FingerManagerEvolution fingers = StandIn.Find("TouchCamera").GetComponent<FingerManagerEvolution>();
+		fingers.multiTouch = false;
+		StandIn.Find("Button").transform.position = new Vector3(-7.5f, -5, 0);
+		Vector2 p = StandIn.ScreenPointOf(StandIn.Find("Drag"));
+		Step(T(1, p, TouchPhase.Began), T(2, p, TouchPhase.Began));
+		Step(T(1, p, TouchPhase.Stationary), T(2, p, TouchPhase.Stationary));
+		Assert.Equal(0, Said("Button: press"));
+		fingers.SetEnable(false);
+		StandIn.Frames(2);
+		Assert.Equal(1, Said("Drag: drag end"));
+	}
+
+	[Fact]
+	public void AnObjectWithNoHandlerForItsTouchesLeavesTheOthersWorking()
+	{
+		Fresh();
+		Build.Add<TouchableBehavior>(Build.Box(null, "Blocker", new Vector3(4.5f, 0, 0), Vector3.one, "Untagged", 0));
+		StandIn.Tap("Blocker");
+		StandIn.Tap("Button");
+		Assert.Equal(1, Said("Button: click"));
+	}
+
+	[Fact]
 	public void DragsKeepTheirBoundsAndGlideAfterARelease()
 	{
 		Fresh();

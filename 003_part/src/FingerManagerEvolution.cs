@@ -265,9 +265,8 @@ public class FingerManagerEvolution : MonoBehaviour {
 					inputTouches[0]  = m;
 			}
 		} else {
-			inputTouches = new TouchSample[Input.touches.Length];
-			// Without multiTouch only index 0 is filled; later slots keep their default value but
-			// are still returned.
+			// Without multiTouch only the first touch is returned.
+			inputTouches = new TouchSample[multiTouch ? Input.touches.Length : Mathf.Min(Input.touches.Length, 1)];
 			for (int i = 0; (i < inputTouches.Length  && (i < 1 || multiTouch)); i++) {				
 				inputTouches[i] = (TouchSample)Input.touches[i];
 			}
@@ -299,7 +298,7 @@ public class FingerManagerEvolution : MonoBehaviour {
 	IEnumerator ClearTouch ()	
 	{	
 	    // Waits one frame before faking cancels. Update no longer runs with enabledTouch false, so
-	    // these mapped cancels are never dispatched here and the map is replaced right after.
+	    // the mapped cancels are dispatched here before the map is replaced.
 	    yield return null;
 		foreach (Finger finger in fingers){
 			// The sample is copied before its phase is changed, so the stored finger is left as it
@@ -309,6 +308,8 @@ public class FingerManagerEvolution : MonoBehaviour {
 			if (finger.colliderObject!=null)
 				AddToMapping(finger.colliderObject, fakeCancel);				
 		}
+		foreach( KeyValuePair<GameObject, List<TouchSample>> entry in touchMapping)
+			entry.Key.GetComponent<TouchableBehavior>().DispatchTouches(entry.Value.ToArray());
 		fingers = new ArrayList();
 		touchMapping = new Dictionary<GameObject, List<TouchSample>>();		
 	}	

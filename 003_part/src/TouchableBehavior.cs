@@ -73,8 +73,9 @@ public class TouchableBehavior : MonoBehaviour
         }
         lastAction = action;
         lastTouches = touches;
-        // Throws when action is null, i.e. no handler at or below this finger count.
-        action(touches);
+        // Nothing is called when action is null, i.e. no handler at or below this finger count.
+        if (action != null)
+            action(touches);
     }
 
     private void PrintDebug(TouchSample[] touches) 
