@@ -136,6 +136,19 @@ public class TouchTests
 	}
 
 	[Fact]
+	public void DragOutBoxKeptInItsBoxGlidesOnAtItsReleaseSpeed()
+	{
+		Fresh();
+		DragOutBoxBehaviour outBox = StandIn.Find("DragOutBox").GetComponent<DragOutBoxBehaviour>();
+		outBox.mayExitBounds = false;
+		outBox.deceleration = true;
+		StandIn.Drag("DragOutBox", 32, 0);
+		float released = At("DragOutBox").x;
+		StandIn.Wait(1);
+		Assert.InRange(At("DragOutBox").x, released + 0.05f, 5.4f);
+	}
+
+	[Fact]
 	public void SlideStaysBetweenItsStartAndItsTop()
 	{
 		Fresh();

@@ -212,7 +212,7 @@ public class DragInBoxBehaviour : MonoBehaviour
                         listTime.RemoveRange(0,count);
 
                         Vector3 averageDistance = Vector3.zero;
-                        for(int i=0;i<9 && i < lista.Count && i < listTime.Count;i++)
+                        for(int i=0;i<10 && i < lista.Count && i < listTime.Count;i++)
                         {
                             averageDistance += lista[i]/ listTime[i];
                         }
@@ -455,7 +455,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
             isDeceleration = false;
             positionList = new LimitedList<Vector3>(10);
-            timeList = new LimitedList<float>(10);
+            // One stamp more than the moves: the Began stamp measures the first move's interval.
+            timeList = new LimitedList<float>(10 + 1);
+            timeList.Add(Time.time);
 
             Vector3 touchPosi = GetTouchWorldPosition(touch);
             distanceToCenter = transform.position - touchPosi;
@@ -488,9 +490,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
             if(deceleration)
             {
-                touchPosition = newPosition - transform.position;
+                touchPosition = newPosition;
                 CheckPositionConstraints(ref touchPosition);
-                positionList.Add(touchPosition);
+                positionList.Add(touchPosition - transform.position);
                 timeList.Add(Time.time);
             }
 
@@ -523,9 +525,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
                         int count = timeList.Count;
                         for(int i=0;i<count-1;i++)
                         {
-                            timeList.Add(timeList[i+1]-timeList[i]);
+                            timeList[i] = timeList[i+1]-timeList[i];
                         }
-                        timeList.RemoveRange(0,count);
+                        timeList.RemoveAt(count-1);
 
                         Vector3 averageDistance = Vector3.zero;
                         for (int i = 0; i < timeList.MaxCapacity && i < positionList.Count && i < timeList.Count;i++)
@@ -535,7 +537,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
                         averageDistance /= positionList.Count;
 
-                        if(averageDistance.x != 0 || averageDistance.y != 0 && !float.IsNaN(averageDistance.x) && !float.IsNaN(averageDistance.y))
+                        if((averageDistance.x != 0 || averageDistance.y != 0) && !float.IsNaN(averageDistance.x) && !float.IsNaN(averageDistance.y))
                         {
                             StartCoroutine(Deceleration(averageDistance));
                         }
@@ -725,6 +727,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
                                                                   (Time.time - oldTime)*interpSpeed);
             yield return new WaitForSeconds(0.01f);
         }
+        transform.position = position;
     }
 }
 
