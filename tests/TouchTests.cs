@@ -149,6 +149,34 @@ public class TouchTests
 	}
 
 	[Fact]
+	public void DragsAndSlideStayUnderTheFingerOfATurnedCamera()
+	{
+		Fresh();
+		GameObject eye = StandIn.Find("TouchCamera");
+		eye.camera.orthographic = false;
+		eye.transform.rotation = Quaternion.Euler(0, 30, 0);
+		StandIn.Find("DragBox").GetComponent<DragBoxBehaviour>().deceleration = false;
+		StandIn.Find("DragInBox").GetComponent<DragInBoxBehaviour>().deceleration = false;
+		foreach (string name in new[] { "Drag", "DragBox", "DragInBox", "DragOutBox", "Slide" })
+		{
+			Vector2 d = name == "Slide" ? new Vector2(0, 32) : new Vector2(16, 0);
+			Vector2 finger = StandIn.ScreenPointOf(StandIn.Find(name)) + d;
+			StandIn.Drag(name, d.x, d.y);
+			Assert.InRange((StandIn.ScreenPointOf(StandIn.Find(name)) - finger).magnitude, 0, 1.5f);
+		}
+	}
+
+	[Fact]
+	public void SlideGlidesOnAtItsReleaseSpeed()
+	{
+		Fresh();
+		StandIn.Drag("Slide", 0, 200);
+		float released = At("Slide").y;
+		StandIn.Wait(1);
+		Assert.InRange(At("Slide").y, released + 0.3f, released + 1.2f);
+	}
+
+	[Fact]
 	public void SlideStaysBetweenItsStartAndItsTop()
 	{
 		Fresh();

@@ -98,11 +98,10 @@ public class DragInBoxBehaviour : MonoBehaviour
             // than lista, so the first move's interval can be measured.
             listTime.Add(Time.time);
             
-            // Scale multiplies per component. With an axis-aligned camera forward such as (0,0,1),
-            // this magnitude is the camera-to-object depth, which ScreenToWorldPoint needs as z.
+            // The camera-to-object depth along the camera's forward, which ScreenToWorldPoint
+            // needs as z.
             Vector3 test = transform.position - cameraReference.transform.position;
-            test.Scale(cameraReference.transform.forward);
-            cameraDistance = test.magnitude;
+            cameraDistance = Vector3.Dot(test, cameraReference.transform.forward);
 
             Vector3 touchPosi = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             distanceToCenter = gameObject.transform.position - touchPosi;
@@ -115,8 +114,7 @@ public class DragInBoxBehaviour : MonoBehaviour
         if(began && touch.phase == TouchPhase.Moved)
         {
             Vector3 temp = transform.position - cameraReference.transform.position;
-            temp.Scale(cameraReference.transform.forward);
-            cameraDistance = temp.magnitude;
+            cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
             
             Vector3 touchPosition = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             Vector3 newPosition = distanceToCenter + touchPosition;
@@ -635,8 +633,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
     private Vector3 GetTouchWorldPosition(TouchSample touch)
     {
         Vector3 temp = transform.position - cameraReference.transform.position;
-        temp.Scale(cameraReference.transform.forward);
-        cameraDistance = temp.magnitude;
+        cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
 
         return cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
     }

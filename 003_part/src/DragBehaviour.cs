@@ -112,10 +112,9 @@ public class DragBehaviour:MonoBehaviour
 			began=true;
 			//Since the camera coodinates are not the games, we calculate the ones that matter
 			Vector3 cameraToZPositionDistance=transform.position-cameraReference.transform.position;
-			// Scale multiplies component by component, so with forward (0,0,1), an object at z=10
-			// and the camera at z=-10 give (0,0,20), a distance of 20.
-			cameraToZPositionDistance.Scale(cameraReference.transform.forward);
-			cameraDistance=cameraToZPositionDistance.magnitude;
+			// The depth along the camera's forward, so with forward (0,0,1), an object at z=10 and
+			// the camera at z=-10 give a distance of 20.
+			cameraDistance=Vector3.Dot(cameraToZPositionDistance,cameraReference.transform.forward);
 			//And get the distance.
 			Vector3 fingerPosition=cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x,touch.position.y,cameraDistance));
 			//We set the object with the proper distance.
@@ -135,8 +134,7 @@ public class DragBehaviour:MonoBehaviour
 				Vector3 cameraToZPositionDistance=transform.position-cameraReference.transform.position;
 				// Recomputed on every move so the depth follows the object and camera if either
 				// has moved.
-				cameraToZPositionDistance.Scale(cameraReference.transform.forward);
-				cameraDistance=cameraToZPositionDistance.magnitude;
+				cameraDistance=Vector3.Dot(cameraToZPositionDistance,cameraReference.transform.forward);
 				//Move the object.
 				Vector3 movePosition=distanceToCenter+cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x,touch.position.y,cameraDistance));
 				if(lockX)

@@ -460,9 +460,8 @@ public class DragBoxBehaviour : MonoBehaviour {
                 // 0.05 s each give 3 units per second.
                 average /= count2;
 
-                // The && binds before ||, so a non-zero X alone starts the deceleration without
-                // the NaN checks.
-                if (average.x != 0 || average.y != 0 && !float.IsNaN(average.x) && !float.IsNaN(average.y)) {
+                // A glide starts on a non-zero speed whose axes are both numbers.
+                if ((average.x != 0 || average.y != 0) && !float.IsNaN(average.x) && !float.IsNaN(average.y)) {
                     StartCoroutine(Deceleration(average));
                 } else {
                     isDeceleration = false;
@@ -506,9 +505,7 @@ public class DragBoxBehaviour : MonoBehaviour {
         Vector3 distToRef = transform.position - cameraReference.transform.position;
         // Projects the item-to-camera offset onto the camera's forward axis to get the depth used
         // for ScreenToWorldPoint.
-        distToRef.Scale(cameraReference.transform.forward);
-
-        cameraDistance = distToRef.magnitude;
+        cameraDistance = Vector3.Dot(distToRef, cameraReference.transform.forward);
 
         return cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
     }

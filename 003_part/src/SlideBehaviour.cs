@@ -68,7 +68,7 @@ public class SlideBehaviour : MonoBehaviour
 	
 		TouchableBehavior behavior = GetComponent<TouchableBehavior>();
 		behavior.OneFingerEvent += OneFingerFunction;
-		startPosition = gameObject.transform.localPosition;
+		startPosition = gameObject.transform.position;
 
 		// A BoxCollider added at runtime is fitted to the object's mesh bounds. Its height sets
 		// the slide range below.
@@ -88,12 +88,10 @@ public class SlideBehaviour : MonoBehaviour
 		{
 			began = true;
 
-			// Component-wise product with forward, not a dot product. With a camera looking along
-			// an axis, its magnitude is the object's depth, so ScreenToWorldPoint lands on the
+			// The object's depth along the camera's forward, so ScreenToWorldPoint lands on the
 			// object's plane.
 			Vector3 cameraToObjectscreenPointTemp = transform.position - cameraReference.transform.position;
-			cameraToObjectscreenPointTemp.Scale(cameraReference.transform.forward);
-			cameraDistance = cameraToObjectscreenPointTemp.magnitude;
+			cameraDistance = Vector3.Dot(cameraToObjectscreenPointTemp, cameraReference.transform.forward);
 
 	
 			Vector3 screenPoint = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
@@ -128,8 +126,7 @@ public class SlideBehaviour : MonoBehaviour
 	
 	
 				Vector3 cameraToObjectscreenPointTemp = transform.position - cameraReference.transform.position;
-				cameraToObjectscreenPointTemp.Scale(cameraReference.transform.forward);
-				cameraDistance = cameraToObjectscreenPointTemp.magnitude;
+				cameraDistance = Vector3.Dot(cameraToObjectscreenPointTemp, cameraReference.transform.forward);
 		
 				Vector3 newPosition = 
 						new Vector3(transform.position.x,
@@ -161,7 +158,7 @@ public class SlideBehaviour : MonoBehaviour
 
 			if (returnToStartPosition)
 			{
-				gameObject.transform.localPosition = startPosition;
+				gameObject.transform.position = startPosition;
 			}
 			else
 			{
@@ -191,9 +188,9 @@ public class SlideBehaviour : MonoBehaviour
 				}
 				
 				distance = (distance/forRef) * gameObject.transform.localScale.y;
-				// A positive value means the finger moved down. Deceleration subtracts it from y
-				// each frame.
-				speed = distance / time;
+				// Per second, over the mean interval. A positive value means the finger moved down.
+				// Deceleration subtracts it, times the frame's time, from y each frame.
+				speed = distance / (time / (listTouch.Count - 1));
 
 
 				if (Mathf.Abs(speed) > 0.001f)
@@ -223,7 +220,7 @@ public class SlideBehaviour : MonoBehaviour
 			
 			temp = transform.position;
 		
-			temp.y -= newSpeed;
+			temp.y -= newSpeed * Time.deltaTime;
 			
 			diff = temp.y - startPosition.y;
 			
