@@ -223,4 +223,19 @@ public class TouchTests
 		StandIn.Wait(2);
 		Assert.Equal(1, StandIn.Find("Zoom").transform.localScale.x, 1);
 	}
+
+	[Fact]
+	public void APinchStopsAPendingDoubleTapZoom()
+	{
+		Fresh();
+		StandIn.Tap("Zoom");
+		StandIn.Tap("Zoom");
+		StandIn.Pinch("Zoom", 1.5f);
+		StandIn.Wait(2);
+		Assert.Equal(1.5f, StandIn.Find("Zoom").transform.localScale.x, 1);
+		StandIn.Tap("Zoom");
+		StandIn.Tap("Zoom");
+		StandIn.Wait(2);
+		Assert.Equal(1, StandIn.Find("Zoom").transform.localScale.x, 1);
+	}
 }

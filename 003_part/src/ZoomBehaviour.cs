@@ -197,9 +197,12 @@ public class ZoomBehaviour : MonoBehaviour
 
 	private void TwoFingersFunction(TouchSample[] touches)
 	{
-		StopCoroutine("returnToInitialView");	
-		StopCoroutine("zoomWithScaleAndPosition");	
-		StopCoroutine("ControlNumber");
+		// The animations and the tap counter are started by enumerator, which a stop by name does
+		// not reach. The tap count starts again and InBoxBehaviour is unlocked, as their ends do.
+		StopAllCoroutines();
+		numberTouch = 0;
+		if (inBoxBehaviour != null)
+			inBoxBehaviour.UnLock();
 		//we use to contol if one finger press its end or canceled
 		if (touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled &&
 			touches[1].phase != TouchPhase.Ended && touches[1].phase != TouchPhase.Canceled)
@@ -308,14 +311,13 @@ public class ZoomBehaviour : MonoBehaviour
 	{
 		if (transform.localScale != initialScale)
 		{
-			// 5 makes this animation last 0.2 s. It eases toward initialScale × scaleLimitMin and
-			// then sets initialScale.
+			// 5 makes this animation last 0.2 s. It eases toward initialScale and then sets it.
 			float costant = 5;
 			Vector3 nowScale = transform.localScale;
 			float oldTime = Time.time;
 			while ((Time.time - oldTime) * costant <= 1)
 			{
-				transform.localScale = Interpolate.Vector3Interpolation(new Interpolate.Interpolation(Interpolate.EaseOutCubic), nowScale, initialScale * scaleLimitMin, (Time.time - oldTime) * costant);
+				transform.localScale = Interpolate.Vector3Interpolation(new Interpolate.Interpolation(Interpolate.EaseOutCubic), nowScale, initialScale, (Time.time - oldTime) * costant);
 				yield return new WaitForSeconds(0.01f);
 			}
 
@@ -333,7 +335,7 @@ public class ZoomBehaviour : MonoBehaviour
 	{
 		if (inBoxBehaviour != null)
 		{
-			// UnLock runs only if this coroutine reaches its end.
+			// UnLock runs when this coroutine reaches its end or a pinch stops it.
 			inBoxBehaviour.Lock();
 		}
 		
