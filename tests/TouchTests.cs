@@ -80,6 +80,32 @@ public class TouchTests
 	}
 
 	[Fact]
+	public void WithoutMultiTouchOnlyTheFirstTouchCountsAndDisablingCancelsHeldTouches()
+	{
+		Fresh();
+		FingerManagerEvolution fingers = StandIn.Find("TouchCamera").GetComponent<FingerManagerEvolution>();
+		fingers.multiTouch = false;
+		StandIn.Find("Button").transform.position = new Vector3(-7.5f, -5, 0);
+		Vector2 p = StandIn.ScreenPointOf(StandIn.Find("Drag"));
+		Step(T(1, p, TouchPhase.Began), T(2, p, TouchPhase.Began));
+		Step(T(1, p, TouchPhase.Stationary), T(2, p, TouchPhase.Stationary));
+		Assert.Equal(0, Said("Button: press"));
+		fingers.SetEnable(false);
+		StandIn.Frames(2);
+		Assert.Equal(1, Said("Drag: drag end"));
+	}
+
+	[Fact]
+	public void AnObjectWithNoHandlerForItsTouchesLeavesTheOthersWorking()
+	{
+		Fresh();
+		Build.Add<TouchableBehavior>(Build.Box(null, "Blocker", new Vector3(4.5f, 0, 0), Vector3.one, "Untagged", 0));
+		StandIn.Tap("Blocker");
+		StandIn.Tap("Button");
+		Assert.Equal(1, Said("Button: click"));
+	}
+
+	[Fact]
 	public void DragsKeepTheirBoundsAndGlideAfterARelease()
 	{
 		Fresh();
@@ -107,6 +133,47 @@ public class TouchTests
 		StandIn.Wait(1);
 		Assert.Equal(-6, At("InBox").x, 1);
 		Assert.Equal(0, At("InBox").y, 1);
+	}
+
+	[Fact]
+	public void DragOutBoxKeptInItsBoxGlidesOnAtItsReleaseSpeed()
+	{
+		Fresh();
+		DragOutBoxBehaviour outBox = StandIn.Find("DragOutBox").GetComponent<DragOutBoxBehaviour>();
+		outBox.mayExitBounds = false;
+		outBox.deceleration = true;
+		StandIn.Drag("DragOutBox", 32, 0);
+		float released = At("DragOutBox").x;
+		StandIn.Wait(1);
+		Assert.InRange(At("DragOutBox").x, released + 0.05f, 5.4f);
+	}
+
+	[Fact]
+	public void DragsAndSlideStayUnderTheFingerOfATurnedCamera()
+	{
+		Fresh();
+		GameObject eye = StandIn.Find("TouchCamera");
+		eye.camera.orthographic = false;
+		eye.transform.rotation = Quaternion.Euler(0, 30, 0);
+		StandIn.Find("DragBox").GetComponent<DragBoxBehaviour>().deceleration = false;
+		StandIn.Find("DragInBox").GetComponent<DragInBoxBehaviour>().deceleration = false;
+		foreach (string name in new[] { "Drag", "DragBox", "DragInBox", "DragOutBox", "Slide" })
+		{
+			Vector2 d = name == "Slide" ? new Vector2(0, 32) : new Vector2(16, 0);
+			Vector2 finger = StandIn.ScreenPointOf(StandIn.Find(name)) + d;
+			StandIn.Drag(name, d.x, d.y);
+			Assert.InRange((StandIn.ScreenPointOf(StandIn.Find(name)) - finger).magnitude, 0, 1.5f);
+		}
+	}
+
+	[Fact]
+	public void SlideGlidesOnAtItsReleaseSpeed()
+	{
+		Fresh();
+		StandIn.Drag("Slide", 0, 200);
+		float released = At("Slide").y;
+		StandIn.Wait(1);
+		Assert.InRange(At("Slide").y, released + 0.3f, released + 1.2f);
 	}
 
 	[Fact]
@@ -151,6 +218,21 @@ public class TouchTests
 			StandIn.Tap("Zoom");
 		StandIn.Wait(2);
 		Assert.Equal(2, StandIn.Find("Zoom").transform.localScale.x, 1);
+		StandIn.Tap("Zoom");
+		StandIn.Tap("Zoom");
+		StandIn.Wait(2);
+		Assert.Equal(1, StandIn.Find("Zoom").transform.localScale.x, 1);
+	}
+
+	[Fact]
+	public void APinchStopsAPendingDoubleTapZoom()
+	{
+		Fresh();
+		StandIn.Tap("Zoom");
+		StandIn.Tap("Zoom");
+		StandIn.Pinch("Zoom", 1.5f);
+		StandIn.Wait(2);
+		Assert.Equal(1.5f, StandIn.Find("Zoom").transform.localScale.x, 1);
 		StandIn.Tap("Zoom");
 		StandIn.Tap("Zoom");
 		StandIn.Wait(2);

@@ -98,11 +98,10 @@ public class DragInBoxBehaviour : MonoBehaviour
             // than lista, so the first move's interval can be measured.
             listTime.Add(Time.time);
             
-            // Scale multiplies per component. With an axis-aligned camera forward such as (0,0,1),
-            // this magnitude is the camera-to-object depth, which ScreenToWorldPoint needs as z.
+            // The camera-to-object depth along the camera's forward, which ScreenToWorldPoint
+            // needs as z.
             Vector3 test = transform.position - cameraReference.transform.position;
-            test.Scale(cameraReference.transform.forward);
-            cameraDistance = test.magnitude;
+            cameraDistance = Vector3.Dot(test, cameraReference.transform.forward);
 
             Vector3 touchPosi = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             distanceToCenter = gameObject.transform.position - touchPosi;
@@ -115,8 +114,7 @@ public class DragInBoxBehaviour : MonoBehaviour
         if(began && touch.phase == TouchPhase.Moved)
         {
             Vector3 temp = transform.position - cameraReference.transform.position;
-            temp.Scale(cameraReference.transform.forward);
-            cameraDistance = temp.magnitude;
+            cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
             
             Vector3 touchPosition = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             Vector3 newPosition = distanceToCenter + touchPosition;
@@ -212,7 +210,7 @@ public class DragInBoxBehaviour : MonoBehaviour
                         listTime.RemoveRange(0,count);
 
                         Vector3 averageDistance = Vector3.zero;
-                        for(int i=0;i<9 && i < lista.Count && i < listTime.Count;i++)
+                        for(int i=0;i<10 && i < lista.Count && i < listTime.Count;i++)
                         {
                             averageDistance += lista[i]/ listTime[i];
                         }
@@ -455,7 +453,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
             isDeceleration = false;
             positionList = new LimitedList<Vector3>(10);
-            timeList = new LimitedList<float>(10);
+            // One stamp more than the moves: the Began stamp measures the first move's interval.
+            timeList = new LimitedList<float>(10 + 1);
+            timeList.Add(Time.time);
 
             Vector3 touchPosi = GetTouchWorldPosition(touch);
             distanceToCenter = transform.position - touchPosi;
@@ -488,9 +488,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
             if(deceleration)
             {
-                touchPosition = newPosition - transform.position;
+                touchPosition = newPosition;
                 CheckPositionConstraints(ref touchPosition);
-                positionList.Add(touchPosition);
+                positionList.Add(touchPosition - transform.position);
                 timeList.Add(Time.time);
             }
 
@@ -523,9 +523,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
                         int count = timeList.Count;
                         for(int i=0;i<count-1;i++)
                         {
-                            timeList.Add(timeList[i+1]-timeList[i]);
+                            timeList[i] = timeList[i+1]-timeList[i];
                         }
-                        timeList.RemoveRange(0,count);
+                        timeList.RemoveAt(count-1);
 
                         Vector3 averageDistance = Vector3.zero;
                         for (int i = 0; i < timeList.MaxCapacity && i < positionList.Count && i < timeList.Count;i++)
@@ -535,7 +535,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
                         averageDistance /= positionList.Count;
 
-                        if(averageDistance.x != 0 || averageDistance.y != 0 && !float.IsNaN(averageDistance.x) && !float.IsNaN(averageDistance.y))
+                        if((averageDistance.x != 0 || averageDistance.y != 0) && !float.IsNaN(averageDistance.x) && !float.IsNaN(averageDistance.y))
                         {
                             StartCoroutine(Deceleration(averageDistance));
                         }
@@ -633,8 +633,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
     private Vector3 GetTouchWorldPosition(TouchSample touch)
     {
         Vector3 temp = transform.position - cameraReference.transform.position;
-        temp.Scale(cameraReference.transform.forward);
-        cameraDistance = temp.magnitude;
+        cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
 
         return cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
     }
@@ -725,6 +724,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
                                                                   (Time.time - oldTime)*interpSpeed);
             yield return new WaitForSeconds(0.01f);
         }
+        transform.position = position;
     }
 }
 
