@@ -163,8 +163,8 @@ public class VideoTests
 		}
 	}
 
-	// The hook's travel is summed from the bottom of the screen: held where it lands (below 100 pixels)
-	// the panel stays; pulled up past 100 it goes and Baz is free.
+	// The hook's travel is summed from where it is touched: pulled up less than 100 pixels the panel
+	// stays; past 100 it goes and Baz is free.
 	[Fact]
 	public void TheHookPulledUpPastAHundredPixelsClosesThePanel()
 	{
@@ -175,12 +175,12 @@ public class VideoTests
 		StandIn.Frame();
 		StandIn.SetTouches(StandIn.MakeTouch(0, p, TouchPhase.Stationary, Vector2.zero));
 		StandIn.Wait(0.6f);
-		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, 95), TouchPhase.Moved, Vector2.zero));
+		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, p.y + 95), TouchPhase.Moved, Vector2.zero));
 		StandIn.Wait(0.3f);
 		Assert.Equal(-13.45f, StandIn.Find("PannelToMove").transform.localPosition.y);
-		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, 105), TouchPhase.Moved, Vector2.zero));
+		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, p.y + 105), TouchPhase.Moved, Vector2.zero));
 		StandIn.Wait(0.3f);
-		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, 105), TouchPhase.Ended, Vector2.zero));
+		StandIn.SetTouches(StandIn.MakeTouch(0, new Vector2(p.x, p.y + 105), TouchPhase.Ended, Vector2.zero));
 		StandIn.Frame();
 		StandIn.SetTouches();
 		StandIn.Wait(1.5f);
@@ -201,6 +201,10 @@ public class VideoTests
 			Assert.Equal(scale, telone.transform.localScale.x);
 			Assert.Equal(0.055f, telone.transform.localPosition.y);
 			Assert.Equal(hook, StandIn.Find("PannelToMove").transform.localPosition.y);
+			// Held still on the hook, wherever the screen shows it, the panel stays.
+			StandIn.Hold("Gancio", 1);
+			StandIn.Wait(1.5f);
+			Assert.NotNull(StandIn.Find("Telone"));
 		}
 		finally
 		{

@@ -28,9 +28,8 @@ public static class VideoPrefabs
 		Build.Box(null, "videoSwipe", new Vector3(0, 4.6f, -0.2f), new Vector3(0.6f, 1.2f, 0.1f), "Untagged", 8);
 	}
 
-	// Telo (TeloZoom) carries PannelToMove with the hook down as far as the Telone comes in, to below 100
-	// pixels from the bottom, where the script's swipe sum starts; on tall screens it shrinks the Telone
-	// (toMove) from 0.98 to 0.7, which picks the script's smaller layout.
+	// Telo (TeloZoom) carries PannelToMove with the hook down as far as the Telone comes in; on tall
+	// screens it shrinks the Telone (toMove) from 0.98 to 0.7, which picks the script's smaller layout.
 	[Prefab("scene/SezioneVideo")]
 	public static GameObject SezioneVideo()
 	{

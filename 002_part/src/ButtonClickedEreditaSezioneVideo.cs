@@ -140,7 +140,9 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 					indietro.transform.localScale = new Vector3 (0.9f,0.9f,0.9f);
 					break;
 			// Swipe tracking only starts once the panel has fully arrived at its destination.
-			case "Gancio":if (gancio.transform.localPosition.y == destination)
+			case "Gancio":oldPosition = Input.GetTouch(0).position;
+					distanceSwipe = 0;
+					if (gancio.transform.localPosition.y == destination)
 							InvokeRepeating("CalcolaSwipe",0.0f,0.1f);
 			
 					break;
@@ -212,8 +214,6 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 			// panel closes.
 			distanceSwipe = distanceSwipe + (oldPosition.y-Input.GetTouch(0).position.y);
 			oldPosition = Input.GetTouch(0).position;
-			// oldPosition is not reset at press, so the first sample measures from the previous
-			// gesture's last point.
 			if(distanceSwipe < -100){
 				CancelInvoke();
 				StartCoroutine(Uscita());
