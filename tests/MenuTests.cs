@@ -158,6 +158,10 @@ public class MenuTests
 		StandIn.Wait(0.5f);
 		Assert.False(particelle.emit);
 		Assert.True(Vector3.Distance(new Vector3(-0.5099295f, 0, 2.987621f), linea.transform.localPosition) < 1e-4f);
+		// Touched again, the line follows the finger once more.
+		Touch(new Vector2(720, 480), TouchPhase.Began);
+		Assert.True(Vector3.Distance(new Vector3(-0.185f, 0, 0.25f), linea.transform.localPosition) < 1e-4f);
+		StandIn.SetTouches();
 
 		StandIn.Find("BlendWeight_bocca").transform.localPosition = new Vector3(0, 0.5f, 0);
 		StandIn.Frame();

@@ -26,6 +26,7 @@ public class SeguiDitoXZ : MonoBehaviour
 			{
 				line.SetPosition(1, new Vector3(new_x, -0.01f, new_y));
 			}
+			tornaIndietro = false;
 		}
 		else
 		{
@@ -38,8 +39,6 @@ public class SeguiDitoXZ : MonoBehaviour
 				tornaIndietro = true;
 			}
 		}
-		// tornaIndietro is never cleared here, so after the first release the return lerp also
-		// runs on every later frame while touching.
 		if (tornaIndietro)
 		{
 			// Lerp factor reaches 1 after a third of a second, after which the point stays at the
