@@ -31,6 +31,25 @@ public class MenuTests
 		StandIn.Frame();
 	}
 
+	// The panel alone under a camera and the touch controller, free to move from -1 to 1 on x and z.
+	static Pannello Scena(Vector3 position, Vector3 size)
+	{
+		StandIn.Reset();
+		GameObject controller = new GameObject("Controller");
+		controller.tag = "ControllerUpdateTag";
+		controller.AddComponent<TouchController>();
+		GameObject camera = new GameObject("camera");
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<TouchDelegateEredita>().REACTION_SWIPE = 10;
+		Pannello pannello = Build.Box(null, "pannello", position, size, "PopUp", 0).AddComponent<Pannello>();
+		pannello.LimitedPositionMin = new Vector3(-1, 0, -1);
+		pannello.LimitedPositionMax = new Vector3(1, 0, 1);
+		pannello.SpazioDisponibile = Vector2.zero;
+		StandIn.Frame();
+		return pannello;
+	}
+
 	static void CloseHelp()
 	{
 		StandIn.Tap("tutorial");
@@ -176,19 +195,7 @@ public class MenuTests
 	[Fact]
 	public void SwipeControllerCarriesOnAfterReleaseThenBouncesBackToItsLimit()
 	{
-		StandIn.Reset();
-		GameObject controller = new GameObject("Controller");
-		controller.tag = "ControllerUpdateTag";
-		controller.AddComponent<TouchController>();
-		GameObject camera = new GameObject("camera");
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
-		camera.AddComponent<TouchDelegateEredita>().REACTION_SWIPE = 10;
-		Pannello pannello = Build.Box(null, "pannello", Vector3.zero, new Vector3(100, 100, 0.1f), "PopUp", 0).AddComponent<Pannello>();
-		pannello.LimitedPositionMin = new Vector3(-1, 0, -1);
-		pannello.LimitedPositionMax = new Vector3(1, 0, 1);
-		pannello.SpazioDisponibile = Vector2.zero;
-		StandIn.Frame();
+		Pannello pannello = Scena(Vector3.zero, new Vector3(100, 100, 0.1f));
 		StandIn.Drag("pannello", 300, 0);
 		float rilascio = pannello.transform.localPosition.x;
 		Assert.True(rilascio > 2);
@@ -196,5 +203,17 @@ public class MenuTests
 		Assert.True(pannello.transform.localPosition.x > rilascio);
 		StandIn.Wait(1);
 		Assert.Equal(1, pannello.transform.localPosition.x, 4);
+	}
+
+	// Zoomed in twice with 3 of spare space, the panel starting at x 5 may move on x from 4 to 6.
+	[Fact]
+	public void AZoomedPanelAwayFromTheOriginBouncesBackInsideItsOwnRange()
+	{
+		Pannello pannello = Scena(new Vector3(5, 0, 0), new Vector3(2, 2, 0.1f));
+		pannello.transform.localScale = new Vector3(2, 2, 2);
+		pannello.SpazioDisponibile = new Vector2(3, 0);
+		StandIn.Drag("pannello", 300, 0);
+		StandIn.Wait(1);
+		Assert.Equal(6, pannello.transform.localPosition.x, 4);
 	}
 }

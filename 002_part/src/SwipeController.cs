@@ -64,11 +64,12 @@ public class SwipeController : MonoBehaviour {
             // 2, SpazioDisponibile 0.5 and origin 0, x runs from -1.5 to 1.5.
             float tmpMin=LimitedPositionMin.x*scalaCorrente+((scalaCorrente-1)*SpazioDisponibile.x)+initialPosition.x;
             float tmpMax=LimitedPositionMax.x*scalaCorrente-((scalaCorrente-1)*SpazioDisponibile.x)+initialPosition.x;
-            // With negative limits the formula can return min above max; flipping both signs keeps
-            // the comparisons below usable.
+            // With negative limits the formula can return min above max; swapping them keeps the
+            // comparisons below usable.
             if (tmpMin>tmpMax) {
-                tmpMin=-tmpMin;
-                tmpMax=-tmpMax;
+                float tmp=tmpMin;
+                tmpMin=tmpMax;
+                tmpMax=tmp;
             }
             //y
             scalaCorrente=transform.localScale.y/(initialScale.y/scaleFactor.y);	
@@ -80,8 +81,9 @@ public class SwipeController : MonoBehaviour {
             float tmpMinz=LimitedPositionMin.z*scalaCorrente+((scalaCorrente-1)*SpazioDisponibile.y)+initialPosition.z;
             float tmpMaxz=LimitedPositionMax.z*scalaCorrente-((scalaCorrente-1)*SpazioDisponibile.y)+initialPosition.z;
             if (tmpMinz>tmpMaxz) {
-                tmpMinz=-tmpMinz;
-                tmpMaxz=-tmpMaxz;
+                float tmp=tmpMinz;
+                tmpMinz=tmpMaxz;
+                tmpMaxz=tmp;
             }
 			
             // A zero-width range fixes the axis at that value even when @lock is not set.
@@ -130,8 +132,9 @@ public class SwipeController : MonoBehaviour {
             float tmpMin=LimitedPositionMin.x*scalaCorrente+((scalaCorrente-1)*SpazioDisponibile.x)+initialPosition.x;
             float tmpMax=LimitedPositionMax.x*scalaCorrente-((scalaCorrente-1)*SpazioDisponibile.x)+initialPosition.x;
             if (tmpMin>tmpMax) {
-                tmpMin=-tmpMin;
-                tmpMax=-tmpMax;
+                float tmp=tmpMin;
+                tmpMin=tmpMax;
+                tmpMax=tmp;
             }
 			
             //z
@@ -139,8 +142,9 @@ public class SwipeController : MonoBehaviour {
             float tmpMinZ=LimitedPositionMin.z*scalaCorrente+((scalaCorrente-1)*SpazioDisponibile.y)+initialPosition.z;
             float tmpMaxZ=LimitedPositionMax.z*scalaCorrente-((scalaCorrente-1)*SpazioDisponibile.y)+initialPosition.z;
             if (tmpMinZ>tmpMaxZ) {
-                tmpMinZ=-tmpMinZ;
-                tmpMaxZ=-tmpMaxZ;
+                float tmp=tmpMinZ;
+                tmpMinZ=tmpMaxZ;
+                tmpMaxZ=tmp;
             }
 			
             if (!(newPosition.x>=tmpMin))
