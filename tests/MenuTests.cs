@@ -216,4 +216,18 @@ public class MenuTests
 		StandIn.Wait(1);
 		Assert.Equal(6, pannello.transform.localPosition.x, 4);
 	}
+
+	// A drag that starts where no tagged collider is moves nothing, even after a tap on the panel.
+	[Fact]
+	public void ADragFromAnEmptyAreaMovesNoPanel()
+	{
+		Pannello pannello = Scena(Vector3.zero, new Vector3(1, 1, 0.1f));
+		StandIn.Tap("pannello");
+		for (int i = 0; i <= 10; i++)
+			Touch(new Vector2(100 + 30 * i, 100), i == 0 ? TouchPhase.Began : TouchPhase.Moved);
+		Touch(new Vector2(400, 100), TouchPhase.Ended);
+		StandIn.SetTouches();
+		StandIn.Wait(1);
+		Assert.Equal(0, pannello.transform.localPosition.x);
+	}
 }

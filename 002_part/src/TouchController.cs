@@ -137,8 +137,8 @@ public class TouchController : MonoBehaviour
 					pinch = false;
 					swipe = false;
 					press = 0;
-					// Unlike the editor path, obj is not cleared here.
 					oldTag = string.Empty;
+					obj = null;
 				}
 				// Altrimenti se abbiamo toccato lo schermo o stiamo facendo il pinch
 				else
