@@ -159,4 +159,18 @@ public class BaseTests
 		StandIn.Tap("?");
 		Assert.NotNull(StandIn.Find("PopUpTutorialCredits_normale(Clone)"));
 	}
+
+	// Each swipe names the part of Baz (layer 9) under the finger once it starts; a slow one names one
+	// and fires nothing.
+	[Fact]
+	public void ASwipeNamesItsOwnPartNotTheOneOfAnEarlierSlowSwipe()
+	{
+		GameObject baz = Launch(false);
+		Build.Box(baz, "destra", new Vector3(4.5f, 0, 0), new Vector3(3, 2, 0.1f), "Untagged", 9);
+		Build.Box(baz, "alto", new Vector3(0, 4, 0), new Vector3(3, 2, 0.1f), "Untagged", 9);
+		StandIn.Hold("PianoTouch", 3.5f, "destra");
+		Assert.NotNull(StandIn.Find("HabitatNormale(Clone)"));
+		StandIn.Drag("PianoTouch", 0, 300);
+		Assert.True(baz.animation.IsPlaying("swipeSu_alto"));
+	}
 }

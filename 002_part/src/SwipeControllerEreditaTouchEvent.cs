@@ -65,6 +65,7 @@ public class SwipeControllerEreditaTouchEvent : SwipeController {
 		totalSwipeX=0;
 		totalSwipeY=0;
 		totalTime=0;
+		nameObj=null;
 	}
 	
 	public virtual void SwipeDestra() {
