@@ -33,8 +33,9 @@ public class SwipeControllerEreditaTouchEvent : SwipeController {
 		totalTime=totalTime+diffTime;
 		// With gancio set, a 100-unit downward drag is enough, and the time limit is skipped.
 		if (gancio && totalSwipeY<-100){
-			// Setting totalTime to 10 passes the 3 limit, so only one swipe fires per gesture
-			// until deceleration resets the totals.
+			// Clearing gancio, and setting totalTime to 10 past the 3 limit, lets only one swipe
+			// fire per gesture until deceleration resets the totals.
+			gancio=false;
 			totalTime=10;
 			SwipeGiu();
 		}
