@@ -79,8 +79,10 @@ public class AlarmTests
 	{
 		Base(true);
 		SvegliaMiniApp s = Panel();
+		Vector3 scala = StandIn.Find("SxOre").transform.localScale;
 		StandIn.Tap("SxOre");
 		Assert.Equal("00", Text("oreText"));
+		Assert.Equal(scala, StandIn.Find("SxOre").transform.localScale);
 		Assert.False(s.ok.active);
 		s.action(s.ok);
 		Assert.Null(StandIn.Find("PopUpSvegliaConferma(Clone)"));

@@ -48,7 +48,7 @@ public class ButtonClicked : MonoBehaviour{
 			
 			if(buttonPush!=null)
 			buttonPush.active = false;
-			else transform.localScale = new Vector3(initialScale.x/0.95f,initialScale.y/0.95f,initialScale.z/0.95f);
+			else transform.localScale = initialScale;
 		}
 		click=0;
 	}

@@ -14,9 +14,7 @@ public class ButtonClickedEreditaSvegliaCode : ButtonClicked {
 		click = 1;
 	}
 	public override void releaseIn() {
-		// Dividing by 0.95 undoes the press shrink, assuming press and release always come in
-		// pairs.
-		transform.localScale = new Vector3 (initialScale.x/0.95f,initialScale.y/0.95f,initialScale.z/0.95f);
+		transform.localScale = initialScale;
 		CancelInvoke();
 		click = 0;
 	}
