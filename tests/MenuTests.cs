@@ -230,4 +230,20 @@ public class MenuTests
 		StandIn.Wait(1);
 		Assert.Equal(0, pannello.transform.localPosition.x);
 	}
+
+	// The outfit icon's action plays its clips backwards; a new press plays its selection loop forward.
+	[Fact]
+	public void AnIconPressedAgainAfterItsActionPlaysItsSelectionForward()
+	{
+		StandIn.Reset();
+		GameObject icona = new GameObject("icona");
+		icona.AddComponent<Animation>();
+		ButtonClicked bottone = icona.AddComponent<ButtonClickedEreditaStartAnimationSelection>();
+		bottone.pressIn();
+		bottone.action();
+		bottone.pressIn();
+		StandIn.Frame();
+		Assert.True(icona.animation.IsPlaying("Selezione_icona"));
+		Assert.True(icona.animation["Selezione_icona"].time > 0);
+	}
 }

@@ -14,6 +14,7 @@ public class ButtonClickedEreditaStartAnimationSelection : ButtonClicked {
 		// Looping clip named after this object, so each selectable needs a matching Selezione_
 		// clip.
 		animation[("Selezione_" + gameObject.name)].wrapMode = WrapMode.Loop;
+		animation[("Selezione_" + gameObject.name)].speed = 1;
 		animation.Play("Selezione_" + gameObject.name);
 	}
 	
