@@ -229,7 +229,7 @@ public class VideoTests
 		Assert.Null(StandIn.Find("TastieraSblocco(Clone)"));
 		Locked(8);
 		Assert.NotNull(StandIn.Find("TastieraSblocco(Clone)"));
-		Assert.Null(StandIn.Find("PopUpInserisciCode(Clone)"));
+		Assert.NotNull(StandIn.Find("PopUpInserisciCode(Clone)"));
 	}
 
 	// Two ringtones come with episodes 6 and 8, one with 9, on top of the default 2.

@@ -80,7 +80,7 @@ public class ButtonClickedEreditaBazCode : ButtonClicked{
 			openCode-=48;
 			
 			
-			if(PlayerPrefs.GetInt("PopUpInserisciCode")==1){
+			if(PlayerPrefs.GetInt("PopUpInserisciCode")==0){
 				PlayerPrefs.SetInt("PopUpInserisciCode",1);
 				Instantiate(Resources.Load("popUp/PopUpInserisciCode"), Vector3.zero, Quaternion.identity);
 			}
