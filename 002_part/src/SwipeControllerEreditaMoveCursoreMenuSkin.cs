@@ -53,8 +53,8 @@ public class SwipeControllerEreditaMoveCursoreMenuSkin : SwipeController {
 	public override void Update()
 	{
 		// Release is detected by polling: no touch, or a single touch that ended or was cancelled.
-		// The check repeats every frame, so close() can start more than once.
-		if (Input.touchCount== 0 || ( Input.touchCount==1 && ( Input.touches[0].phase == TouchPhase.Canceled || Input.touches[0].phase ==TouchPhase.Ended ))) {
+		// Once released, close() is not started again.
+		if (!rilascio && (Input.touchCount== 0 || ( Input.touchCount==1 && ( Input.touches[0].phase == TouchPhase.Canceled || Input.touches[0].phase ==TouchPhase.Ended )))) {
              rilascio=true;
 			StartCoroutine(close());
 		}
