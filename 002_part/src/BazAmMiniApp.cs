@@ -51,10 +51,9 @@ public class BazAmMiniApp : MonoBehaviour{
 				equalizzatori[i].visual = true;
 			}
 			
-			int timeWait=0;
+			float timeWait=0;
 			
-			// Keeps picking clips until about four seconds have passed; each clip length is
-			// truncated when added, so short clips may add 0 and the loop runs longer.
+			// Keeps picking clips until about four seconds have passed.
 			while(timeWait<4){
 				// The 0.01 margin keeps the index below animazioni.Length even when Random.value
 				// returns 1.
@@ -64,7 +63,7 @@ public class BazAmMiniApp : MonoBehaviour{
 				
 				baz.animation.Play(animazioni[scelta]);
 				float tempo = baz.animation[animazioni[scelta]].length;
-				timeWait = (int)(timeWait + tempo);
+				timeWait = timeWait + tempo;
 				
 				yield return new WaitForSeconds(tempo);
 			}
