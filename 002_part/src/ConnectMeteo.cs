@@ -26,6 +26,7 @@ public class ConnectMeteo : UnityEngine.MonoBehaviour
 	{
 		UnityEngine.WWW www = new UnityEngine.WWW(url);
 		yield return www;
+		if (www.error != null) yield break;
 		XMLParser parser = new XMLParser();
 		XMLNode rootNode = (XMLNode) parser.Parse(www.text);
 		Hashtable weather = (((((Hashtable) rootNode)["xml_api_reply"] as UnityScript.Lang.Array)[0] as Hashtable)["weather"] as UnityScript.Lang.Array)[0] as Hashtable;
