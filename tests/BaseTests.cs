@@ -26,7 +26,7 @@ public class BaseTests
 	}
 
 	[Fact]
-	public void J2FirstLaunchCallsThenBazReactsAndSwipesChangeHabitat()
+	public void FirstLaunchCallsThenBazReactsAndSwipesChangeHabitat()
 	{
 		typeof(FlurryInitializer).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		GameObject baz = Launch(true);
@@ -68,7 +68,7 @@ public class BaseTests
 	}
 
 	[Fact]
-	public void J10DoubleTapOnTheMouthDirtiesTheScreenUntilWipedEnough()
+	public void DoubleTapOnTheMouthDirtiesTheScreenUntilWipedEnough()
 	{
 		Launch(false);
 		StandIn.Tap("bocca");

@@ -58,7 +58,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8HoldingTheOutfitButtonOpensTheMenuAndReleasingOnAnIconDressesBaz()
+	public void HoldingTheOutfitButtonOpensTheMenuAndReleasingOnAnIconDressesBaz()
 	{
 		Launch();
 		Vector2 p = StandIn.ScreenPointOf(StandIn.Find("abiti"));
@@ -96,7 +96,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J9MenuPagesLinksCreditsThenTheHabitatsHelpToItsClose()
+	public void MenuPagesLinksCreditsThenTheHabitatsHelpToItsClose()
 	{
 		GestoreAnimazioniBaz baz = Launch();
 		StandIn.Tap("menu");
@@ -163,7 +163,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J11FingerFollowersMorphWeightsAndPinchScaling()
+	public void FingerFollowersMorphWeightsAndPinchScaling()
 	{
 		GestoreAnimazioniBaz baz = Launch();
 		GameObject linea = new GameObject("linea");

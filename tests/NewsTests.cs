@@ -30,7 +30,7 @@ public class NewsTests : IClassFixture<WeatherService>, IDisposable
 	}
 
 	[Fact]
-	public void J12NewsShowsAfterASecondItsLinkOpensAndCloseGivesTouchesBack()
+	public void NewsShowsAfterASecondItsLinkOpensAndCloseGivesTouchesBack()
 	{
 		Fresh();
 		StandIn.LoadLevel("Base");

@@ -38,7 +38,7 @@ public class TouchTests
 	}
 
 	[Fact]
-	public void J13ButtonClickGoesThroughFingerManagerEvolution()
+	public void ButtonClickGoesThroughFingerManagerEvolution()
 	{
 		Fresh();
 		StandIn.Tap("Button");
