@@ -184,7 +184,7 @@ public class KarateBaz : MonoBehaviour, ExitButtonDelegate, ExitConfermationDele
         this.gameObject.AddComponent(typeof(FingerManager));
 
         //main camera
-        float devCamZ =
+        float devCamY =
             MobileUtils.DeviceName() == "iPad" ? 1.15f :
             MobileUtils.DeviceName() == "iPhone" ? 1.3f :
             MobileUtils.DeviceName() == "Android" ? 1.15f : -5;
@@ -193,7 +193,7 @@ public class KarateBaz : MonoBehaviour, ExitButtonDelegate, ExitConfermationDele
         mainCamera = (Camera)camGO.AddComponent(typeof(Camera));
         mainCamera.name = "mainCamera";
         mainCamera.tag = "MainCamera";
-        mainCamera.transform.position = new Vector3(0, devCamZ, 0);
+        mainCamera.transform.position = new Vector3(0, devCamY, 0);
         // A 90 degree pitch looks straight down, so the x/z plane fills the screen.
         mainCamera.transform.localRotation = Quaternion.Euler(90, 0, 0);
         camGO.AddComponent (typeof (AudioListener));
