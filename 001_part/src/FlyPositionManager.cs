@@ -8,7 +8,7 @@ using System.Collections;
 public class FlyPositionManager {
 
     Hashtable positionTable = null;
-    Vector2 [] fly4_0 = {new Vector2(0.2f,0.2f), new Vector2(0.2f, -0.2f), new Vector2(-0.2f, 0.2f), new Vector2(-0.2f, -0.2f) };
+    Vector2 [] fly4 = {new Vector2(0.2f,0.2f), new Vector2(0.2f, -0.2f), new Vector2(-0.2f, 0.2f), new Vector2(-0.2f, -0.2f) };
     
     Vector2 [] fly9 = { 
         new Vector2(0,0), new Vector2(0.3f, 0 ), new Vector2(0.1f, 0.1f), 
@@ -40,7 +40,7 @@ public class FlyPositionManager {
 
 	public FlyPositionManager () {
         positionTable = new Hashtable();
-        positionTable.Add(4, fly4_0);
+        positionTable.Add(4, fly4);
         positionTable.Add(9, fly9);
         positionTable.Add(10, fly10);
         positionTable.Add(13, fly13);
