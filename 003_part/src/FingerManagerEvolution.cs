@@ -90,8 +90,8 @@ public class FingerManagerEvolution : MonoBehaviour {
 		List<RaycastHit> selected = new List<RaycastHit>();	
 			foreach (RaycastHit hit in hits)
 			{
-				TouchableBehavior tch = hit.collider.gameObject.GetComponent<TouchableBehavior>() as TouchableBehavior;
-				if (tch != null && tch.InputGroup == activeGroup)
+				TouchableBehavior touchable = hit.collider.gameObject.GetComponent<TouchableBehavior>();
+				if (touchable != null && touchable.InputGroup == activeGroup)
 				{
 					selected.Add(hit);					
 				}
@@ -268,7 +268,7 @@ public class FingerManagerEvolution : MonoBehaviour {
 			// Without multiTouch only the first touch is returned.
 			inputTouches = new TouchSample[multiTouch ? Input.touches.Length : Mathf.Min(Input.touches.Length, 1)];
 			for (int i = 0; (i < inputTouches.Length  && (i < 1 || multiTouch)); i++) {				
-				inputTouches[i] = (TouchSample)Input.touches[i];
+				inputTouches[i] = Input.touches[i];
 			}
 		}
 		
