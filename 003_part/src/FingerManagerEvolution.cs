@@ -177,14 +177,12 @@ public class FingerManagerEvolution : MonoBehaviour {
 										// Ended or Canceled on the same object.
 										if (hits.Length > 0 &&  hits[0].collider.gameObject == f.colliderObject)
 										{
-											GameObject go = hits[0].collider.gameObject;
-											AddToMapping(go,t);																				
+											AddToMapping(hits[0].collider.gameObject, t);
 										}
 										else
 										{
 											if (f.colliderObject != null){
-												GameObject go = f.colliderObject;
-												AddToMapping(go,t);
+												AddToMapping(f.colliderObject, t);
 											}	
 										}
 										// Swap-remove: the last finger fills slot i and the index
