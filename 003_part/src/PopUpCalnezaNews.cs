@@ -450,9 +450,8 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		
 		
 		MemoryStream memoryStream =new MemoryStream();
-		Stream writeFicStream = memoryStream;
 		byte[] data = t.EncodeToPNG();
-		writeFicStream.Write(data, 0, data.Length);
+		memoryStream.Write(data, 0, data.Length);
 		
 		toWriteInCacheByteArray = memoryStream.GetBuffer();
 		toRefresh.LoadImage(data);
@@ -462,7 +461,6 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		if(NewsSeenEvent!=null)
 			NewsSeenEvent();
 		memoryStream.Close();
-		writeFicStream.Close();
 
 		//qui, se l'immagine è scaricata con successo setto le prefs
 
@@ -489,8 +487,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		float aspectRatio =  (float)Screen.height/(float)Screen.width;
 
 		yield return null;
-		Mesh meshNotAMesh = createMesh(aspectRatio);
-		gameObject.GetComponent<MeshFilter>().mesh = meshNotAMesh;
+		gameObject.GetComponent<MeshFilter>().mesh = createMesh(aspectRatio);
 		yield return null;
 		
 		cameraReference.targetTexture = null;
