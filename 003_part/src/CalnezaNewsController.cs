@@ -49,8 +49,8 @@ public class CalnezaNewsController : MonoBehaviour {
 				};
 	
 				popUp.NewsSeenEvent += ()=>{
-						GameObject go1 = new GameObject();
-						go1.name = "cameraOrtho";
+						GameObject marker = new GameObject();
+						marker.name = "cameraOrtho";
 						touchController.active = false;
 				};
 	
