@@ -484,7 +484,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 
 		yield return null;
 		//aspect ratio;
-		float aspectRatio =  (float)Screen.height/(float)Screen.width;
+		float aspectRatio =  (float)Screen.height/Screen.width;
 
 		yield return null;
 		gameObject.GetComponent<MeshFilter>().mesh = createMesh(aspectRatio);
@@ -609,7 +609,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 			//ogni frame
 			//misurazioni correnti che potrebbe cambiare ogni frame
 
-			float scala = (float)altezza / (float)Screen.height;
+			float scala = (float)altezza / Screen.height;
 			
 			transform.localScale = Vector3.one * scala;
 			
@@ -626,7 +626,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 				go.transform.localScale = new Vector3(scalaX / altezza, scalaY /altezza,1);
 				
 				//rapporto
-				float aspectRatio = (float)larghezza / (float)altezza;
+				float aspectRatio = (float)larghezza / altezza;
 				
 				//posizione centro cubetto
 				float posizioneX = (-renderer.bounds.size.x /scala / 2) + (go.transform.localScale.x / 2) + (( originX * aspectRatio) / larghezza);
