@@ -90,8 +90,8 @@ public class FingerManagerEvolution : MonoBehaviour {
 		List<RaycastHit> selected = new List<RaycastHit>();	
 			foreach (RaycastHit hit in hits)
 			{
-				TouchableBehavior tch = hit.collider.gameObject.GetComponent<TouchableBehavior>() as TouchableBehavior;
-				if (tch != null && tch.InputGroup == activeGroup)
+				TouchableBehavior touchable = hit.collider.gameObject.GetComponent<TouchableBehavior>();
+				if (touchable != null && touchable.InputGroup == activeGroup)
 				{
 					selected.Add(hit);					
 				}
@@ -177,14 +177,12 @@ public class FingerManagerEvolution : MonoBehaviour {
 										// Ended or Canceled on the same object.
 										if (hits.Length > 0 &&  hits[0].collider.gameObject == f.colliderObject)
 										{
-											GameObject go = hits[0].collider.gameObject;
-											AddToMapping(go,t);																				
+											AddToMapping(hits[0].collider.gameObject, t);
 										}
 										else
 										{
 											if (f.colliderObject != null){
-												GameObject go = f.colliderObject;
-												AddToMapping(go,t);
+												AddToMapping(f.colliderObject, t);
 											}	
 										}
 										// Swap-remove: the last finger fills slot i and the index
@@ -268,7 +266,7 @@ public class FingerManagerEvolution : MonoBehaviour {
 			// Without multiTouch only the first touch is returned.
 			inputTouches = new TouchSample[multiTouch ? Input.touches.Length : Mathf.Min(Input.touches.Length, 1)];
 			for (int i = 0; (i < inputTouches.Length  && (i < 1 || multiTouch)); i++) {				
-				inputTouches[i] = (TouchSample)Input.touches[i];
+				inputTouches[i] = Input.touches[i];
 			}
 		}
 		

@@ -450,9 +450,8 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		
 		
 		MemoryStream memoryStream =new MemoryStream();
-		Stream writeFicStream = memoryStream;
 		byte[] data = t.EncodeToPNG();
-		writeFicStream.Write(data, 0, data.Length);
+		memoryStream.Write(data, 0, data.Length);
 		
 		toWriteInCacheByteArray = memoryStream.GetBuffer();
 		toRefresh.LoadImage(data);
@@ -462,7 +461,6 @@ public class PopUpCalnezaNews : MonoBehaviour {
 		if(NewsSeenEvent!=null)
 			NewsSeenEvent();
 		memoryStream.Close();
-		writeFicStream.Close();
 
 		//qui, se l'immagine è scaricata con successo setto le prefs
 
@@ -486,11 +484,10 @@ public class PopUpCalnezaNews : MonoBehaviour {
 
 		yield return null;
 		//aspect ratio;
-		float aspectRatio =  (float)Screen.height/(float)Screen.width;
+		float aspectRatio =  (float)Screen.height/Screen.width;
 
 		yield return null;
-		Mesh meshNotAMesh = createMesh(aspectRatio);
-		gameObject.GetComponent<MeshFilter>().mesh = meshNotAMesh;
+		gameObject.GetComponent<MeshFilter>().mesh = createMesh(aspectRatio);
 		yield return null;
 		
 		cameraReference.targetTexture = null;
@@ -612,7 +609,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 			//ogni frame
 			//misurazioni correnti che potrebbe cambiare ogni frame
 
-			float scala = (float)altezza / (float)Screen.height;
+			float scala = (float)altezza / Screen.height;
 			
 			transform.localScale = Vector3.one * scala;
 			
@@ -629,7 +626,7 @@ public class PopUpCalnezaNews : MonoBehaviour {
 				go.transform.localScale = new Vector3(scalaX / altezza, scalaY /altezza,1);
 				
 				//rapporto
-				float aspectRatio = (float)larghezza / (float)altezza;
+				float aspectRatio = (float)larghezza / altezza;
 				
 				//posizione centro cubetto
 				float posizioneX = (-renderer.bounds.size.x /scala / 2) + (go.transform.localScale.x / 2) + (( originX * aspectRatio) / larghezza);
