@@ -43,9 +43,9 @@ public class DragInBoxBehaviour : MonoBehaviour
     // Use this for initialization
     void Start () {
         if(cameraReference == null) cameraReference = Camera.mainCamera;
-        TouchableBehavior temp = GetComponent<TouchableBehavior>();
-        temp.OneFingerEvent += OneFingerFunction;
-        temp.TwoFingersEvent += TwoFingersFunction;
+        TouchableBehavior touchable = GetComponent<TouchableBehavior>();
+        touchable.OneFingerEvent += OneFingerFunction;
+        touchable.TwoFingersEvent += TwoFingersFunction;
         
         startPosition = gameObject.transform.localPosition;
 
@@ -100,8 +100,8 @@ public class DragInBoxBehaviour : MonoBehaviour
             
             // The camera-to-object depth along the camera's forward, which ScreenToWorldPoint
             // needs as z.
-            Vector3 test = transform.position - cameraReference.transform.position;
-            cameraDistance = Vector3.Dot(test, cameraReference.transform.forward);
+            Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+            cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
 
             Vector3 touchPosi = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             distanceToCenter = gameObject.transform.position - touchPosi;
@@ -113,8 +113,8 @@ public class DragInBoxBehaviour : MonoBehaviour
         
         if(began && touch.phase == TouchPhase.Moved)
         {
-            Vector3 temp = transform.position - cameraReference.transform.position;
-            cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
+            Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+            cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
             
             Vector3 touchPosition = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             Vector3 newPosition = distanceToCenter + touchPosition;
@@ -431,9 +431,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
     void Start () 
     {
         if(!cameraReference) cameraReference = Camera.mainCamera;
-        TouchableBehavior temp = GetComponent<TouchableBehavior>();
-        temp.OneFingerEvent += OneFingerFunction;
-        temp.TwoFingersEvent += TwoFingersFunction;
+        TouchableBehavior touchable = GetComponent<TouchableBehavior>();
+        touchable.OneFingerEvent += OneFingerFunction;
+        touchable.TwoFingersEvent += TwoFingersFunction;
  
         dragCollider = gameObject.AddComponent<SphereCollider>();
         dragCollider.radius = dragColliderRadius;
@@ -632,8 +632,8 @@ public class DragOutBoxBehaviour : MonoBehaviour
     //  cameraDistance with the object's distance along the camera's forward axis)
     private Vector3 GetTouchWorldPosition(TouchSample touch)
     {
-        Vector3 temp = transform.position - cameraReference.transform.position;
-        cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
+        Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+        cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
 
         return cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
     }
@@ -741,9 +741,9 @@ public class InBoxBehaviour : MonoBehaviour
     
 	// Use this for initialization
 	void Start () {
-        TouchableBehavior temp = GetComponent<TouchableBehavior>();
-        temp.OneFingerEvent += OneFingersFunction;
-        temp.TwoFingersEvent += TwoFingersFunction;
+        TouchableBehavior touchable = GetComponent<TouchableBehavior>();
+        touchable.OneFingerEvent += OneFingersFunction;
+        touchable.TwoFingersEvent += TwoFingersFunction;
 	}
 
     public bool unlock = true;
