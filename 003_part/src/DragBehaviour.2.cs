@@ -254,7 +254,7 @@ public class DragInBoxBehaviour : MonoBehaviour
         float oldTime = Time.time;
         // The local position is read once. Each step builds on this copy, so moves made elsewhere
         // during the glide are overwritten.
-        Vector3 temp = transform.localPosition;
+        Vector3 localPosition = transform.localPosition;
         // Runs for 1/costant seconds, which is 0.5 s with factorDeceleration 1. Per the comments
         // below, each step's added offset goes from Movement*0.01 toward 0 across that span.
         while( ( (Time.time - oldTime)*costant ) <= 1)
@@ -262,25 +262,25 @@ public class DragInBoxBehaviour : MonoBehaviour
             if(decelerationOnX)
             {
                 //creation of base values
-                float valueTemp = Interpolate.Linear(Movement.x*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.x*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
 
-                temp.x += valueTemp; 
+                localPosition.x += increment; 
                 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             if(decelerationOnY)
             {
                
                 
-                float valueTemp = Interpolate.Linear(Movement.y*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.y*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
-                temp.y += valueTemp; 
+                localPosition.y += increment; 
                 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             //CheckColliders
@@ -662,36 +662,36 @@ public class DragOutBoxBehaviour : MonoBehaviour
         // With the defaults interpSpeed 2 and factorDeceleration 1, the glide lasts 0.5 s.
         float costant = interpSpeed * factorDeceleration;
         float oldTime = Time.time;
-        Vector3 temp = transform.localPosition;
+        Vector3 localPosition = transform.localPosition;
         while( ( (Time.time - oldTime)*costant ) <= 1)
         {            
             if(decelerationOnX)
             {
                 //creation of base values
-                float valueTemp = Interpolate.Linear(Movement.x*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.x*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
 
                 // Steps that come out NaN are skipped so they never reach the transform.
-                if (!float.IsNaN(valueTemp))
+                if (!float.IsNaN(increment))
                 {
-                    temp.x += valueTemp;
+                    localPosition.x += increment;
                 }
 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             if(decelerationOnY)
             {
-                float valueTemp = Interpolate.Linear(Movement.y*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.y*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
-                if (!float.IsNaN(valueTemp))
+                if (!float.IsNaN(increment))
                 {
-                    temp.y += valueTemp; 
+                    localPosition.y += increment; 
                 }
                 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             //CheckColliders
