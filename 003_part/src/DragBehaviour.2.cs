@@ -157,8 +157,7 @@ public class DragInBoxBehaviour : MonoBehaviour
 
             if(deceleration)
             {
-                touchPosition = newPosition - transform.position;
-                lista.Add(touchPosition);
+                lista.Add(newPosition - transform.position);
                 listTime.Add(Time.time);
                 // Only the last ten moves are kept, so the release velocity reflects the end of
                 // the gesture.
@@ -488,9 +487,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
             if(deceleration)
             {
-                touchPosition = newPosition;
-                CheckPositionConstraints(ref touchPosition);
-                positionList.Add(touchPosition - transform.position);
+                Vector3 constrainedPosition = newPosition;
+                CheckPositionConstraints(ref constrainedPosition);
+                positionList.Add(constrainedPosition - transform.position);
                 timeList.Add(Time.time);
             }
 
@@ -507,7 +506,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
             // release. No glide runs in that mode.
             if(mayExitBounds)
             {
-                Vector3 currentPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+                Vector3 currentPos = transform.position;
                 CheckPositionConstraints(ref currentPos);
                 StartCoroutine(goToPosition(currentPos));
             }
@@ -830,8 +829,7 @@ public class InBoxBehaviour : MonoBehaviour
             newPositionY = -newPositionY;
         }
         
-        Vector3 newPosition = position + new Vector3(newPositionX, newPositionY, 0f); 
-        return newPosition;        
+        return position + new Vector3(newPositionX, newPositionY, 0f);
     }
 
     /// <summary>
