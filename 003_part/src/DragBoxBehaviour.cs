@@ -358,7 +358,7 @@ public class DragBoxBehaviour : MonoBehaviour {
 			tempPos.y = transform.position.y;
 		}
 
-        Vector3 newPosition;
+        Vector3 displacement;
 
         if (!mayExitBounds) {
             CheckPositionConstraints(ref tempPos);
@@ -376,7 +376,7 @@ public class DragBoxBehaviour : MonoBehaviour {
         
         if (deceleration) {
             // Per-move displacement, stored with its timestamp to estimate release velocity.
-            newPosition = tempPos - transform.position;
+            displacement = tempPos - transform.position;
             
             if (positionList.Count == positionList.MaxCapacity) {
                 positionList.RemoveAt(0);
@@ -386,7 +386,7 @@ public class DragBoxBehaviour : MonoBehaviour {
                 timeList.RemoveAt(0);
             }
 
-            positionList.Add(newPosition);
+            positionList.Add(displacement);
             timeList.Add(Time.time);
         }
 
@@ -407,7 +407,6 @@ public class DragBoxBehaviour : MonoBehaviour {
                 timeList.RemoveRange(0, timeList.Count);
 
             } else {
-                Vector3 nullVector = Vector3.zero;
 
                 if (positionList.Count == positionList.MaxCapacity) {
                     positionList.RemoveAt(0);
@@ -419,7 +418,7 @@ public class DragBoxBehaviour : MonoBehaviour {
 
                 // A zero displacement at release time adds the pause before lifting to the time
                 // total, lowering the average speed.
-                positionList.Add(nullVector);
+                positionList.Add(Vector3.zero);
                 timeList.Add(Time.time);
             }
         }
@@ -433,32 +432,31 @@ public class DragBoxBehaviour : MonoBehaviour {
                 isDeceleration = true;
 
                 int count = timeList.Count;
-                LimitedList<float> lMinusOne = new LimitedList<float>(10 + 1);
+                LimitedList<float> intervals = new LimitedList<float>(10 + 1);
 
                 // Converts timestamps into intervals; n timestamps give n-1 intervals aligned with
                 // the displacement samples.
                 for (int i = 0; i < count - 1; i++) {
-                    float newTime = timeList[i + 1] - timeList[i];
-                    lMinusOne.Add(newTime);
+                    intervals.Add(timeList[i + 1] - timeList[i]);
                 }
 
-                timeList = lMinusOne;
+                timeList = intervals;
 
                 Vector3 average = Vector3.zero;
 
-                float count2 = 0;
+                float totalTime = 0;
                 for (int i = 0; i < positionList.Count && i < timeList.Count; i++) {
                     // Zero-length intervals are skipped so two moves in one frame do not count as
                     // infinite speed.
                     if(timeList[i] != 0.0f) {
                         average += positionList[i];
-                        count2 += timeList[i];
+                        totalTime += timeList[i];
                     }
                 }
 
                 // Total distance over total time, for example displacements of 0.2 and 0.1 over
                 // 0.05 s each give 3 units per second.
-                average /= count2;
+                average /= totalTime;
 
                 // A glide starts on a non-zero speed whose axes are both numbers.
                 if ((average.x != 0 || average.y != 0) && !float.IsNaN(average.x) && !float.IsNaN(average.y)) {
