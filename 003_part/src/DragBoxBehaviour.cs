@@ -631,7 +631,7 @@ public class DragBoxBehaviour : MonoBehaviour {
     /// <param name="movement">The velocity for the movement (X and Y axis)])</param>
     private IEnumerator Deceleration(Vector2 movement) {
         float timeFrame = 0.01f;
-        Vector3 temp = transform.localPosition;
+        Vector3 localPosition = transform.localPosition;
         float oldTime = Time.time;
 
         // Runs for 1/decelFriction seconds; with 0.5 that is 2 seconds, while the per-step move
@@ -641,23 +641,23 @@ public class DragBoxBehaviour : MonoBehaviour {
             if (decelerationOnX && mayMoveOnX) {
                 // Each step moves by speed times the 0.01 s frame length, scaled down as time
                 // passes.
-                float valueTemp = Interpolate.Linear(movement.x * timeFrame, 0, (Time.time - oldTime) * decelFriction);
+                float increment = Interpolate.Linear(movement.x * timeFrame, 0, (Time.time - oldTime) * decelFriction);
 
-                if (!float.IsNaN(valueTemp)) {
-                    temp.x += valueTemp;
+                if (!float.IsNaN(increment)) {
+                    localPosition.x += increment;
                 }
 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
 
             if (decelerationOnY && mayMoveOnY) {
-                float valueTemp = Interpolate.Linear(movement.y * timeFrame, 0, (Time.time - oldTime) * decelFriction);
+                float increment = Interpolate.Linear(movement.y * timeFrame, 0, (Time.time - oldTime) * decelFriction);
 
-                if (!float.IsNaN(valueTemp)) {
-                    temp.y += valueTemp;
+                if (!float.IsNaN(increment)) {
+                    localPosition.y += increment;
                 }
 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
 
             if (!mayExitBounds) {
