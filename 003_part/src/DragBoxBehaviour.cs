@@ -160,11 +160,7 @@ public class DragBoxBehaviour : MonoBehaviour {
             return gizmoCenter;
         }
         set {
-            if (gizmoCenter != value) {
-                gizmoCenter = value;
-            }else {
-               gizmoCenter = value;
-            }
+            gizmoCenter = value;
         }
 
     }
@@ -178,11 +174,7 @@ public class DragBoxBehaviour : MonoBehaviour {
             return gizmoSize;
         }
         set {
-            if (gizmoSize != value) {
-                gizmoSize = value;
-            }else {
-                gizmoSize = value;
-            }
+            gizmoSize = value;
         }
     }
 
@@ -214,11 +206,7 @@ public class DragBoxBehaviour : MonoBehaviour {
             return centerX;
         }
         set {
-            if (centerX != value) {
-                centerX = value;
-            }else {
-                centerX = value;
-            }
+            centerX = value;
         }
     }
 
@@ -231,11 +219,7 @@ public class DragBoxBehaviour : MonoBehaviour {
             return centerY;
         }
         set {
-            if (centerY != value) {
-                centerY = value;
-            }else {
-                centerY = value;
-            }
+            centerY = value;
         }
     }
 #endregion
