@@ -90,8 +90,8 @@ public class SlideBehaviour : MonoBehaviour
 
 			// The object's depth along the camera's forward, so ScreenToWorldPoint lands on the
 			// object's plane.
-			Vector3 cameraToObjectscreenPointTemp = transform.position - cameraReference.transform.position;
-			cameraDistance = Vector3.Dot(cameraToObjectscreenPointTemp, cameraReference.transform.forward);
+			Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+			cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
 
 	
 			Vector3 screenPoint = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
@@ -125,8 +125,8 @@ public class SlideBehaviour : MonoBehaviour
 				}
 	
 	
-				Vector3 cameraToObjectscreenPointTemp = transform.position - cameraReference.transform.position;
-				cameraDistance = Vector3.Dot(cameraToObjectscreenPointTemp, cameraReference.transform.forward);
+				Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+				cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
 		
 				Vector3 newPosition = 
 						new Vector3(transform.position.x,
@@ -174,8 +174,8 @@ public class SlideBehaviour : MonoBehaviour
 				float distance = 0f;
 				float time = 0f;
 				
-				float forRef = 0f;
-				// Later steps weigh more, with weights 1..n. Ten samples give 9 steps and forRef
+				float weightSum = 0f;
+				// Later steps weigh more, with weights 1..n. Ten samples give 9 steps and weightSum
 				// 45. With fewer than two samples, 0/0 makes speed NaN and no inertia starts.
 				for (int i = 0; i < listTouch.Count - 1; i++)
 				{
@@ -183,11 +183,11 @@ public class SlideBehaviour : MonoBehaviour
 					Vector3 nextPosition = cameraReference.ScreenToWorldPoint(new Vector3(listTouch[i + 1].position.x, listTouch[i + 1].position.y, 1));
 					
 					distance += (precPosition.y - nextPosition.y) * (i + 1);
-					forRef += (i + 1);
+					weightSum += (i + 1);
 					time += listTime[i + 1] - listTime[i];
 				}
 				
-				distance = (distance/forRef) * gameObject.transform.localScale.y;
+				distance = (distance/weightSum) * gameObject.transform.localScale.y;
 				// Per second, over the mean interval. A positive value means the finger moved down.
 				// Deceleration subtracts it, times the frame's time, from y each frame.
 				speed = distance / (time / (listTouch.Count - 1));
