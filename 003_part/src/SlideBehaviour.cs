@@ -247,11 +247,9 @@ public class SlideBehaviour : MonoBehaviour
 		
 			do
 			{
-				newSpeed = Interpolate.EaseOutExpo(positionNow, positiontoGo, (Time.time - oldTime) * COSTANT_FACTOR);
-				
 				temp = transform.position;
 				
-				temp.y = newSpeed;
+				temp.y = Interpolate.EaseOutExpo(positionNow, positiontoGo, (Time.time - oldTime) * COSTANT_FACTOR);
 			
 				transform.position = temp;
 				
