@@ -208,19 +208,19 @@ public class ZoomBehaviour : MonoBehaviour
 			touches[1].phase != TouchPhase.Ended && touches[1].phase != TouchPhase.Canceled)
 		{
 			//control when the touch is modify
-			bool small;
+			bool newPinch;
 			// The same two fingers in either order continue the pinch. Anything else starts a new
 			// baseline.
 			if(firstTouches != null && ((touches[0].fingerId == firstTouches[0].fingerId && touches[1].fingerId == firstTouches[1].fingerId) || (touches[0].fingerId == firstTouches[1].fingerId && touches[1].fingerId == firstTouches[0].fingerId)))
 			{
-				small = false;
+				newPinch = false;
 			}
 			else
 			{
-				small = true;
+				newPinch = true;
 			}
 			
-			if (small)
+			if (newPinch)
 			{
 				// The scale at pinch start, relative to initialScale, so successive pinches
 				// compound.
