@@ -153,14 +153,14 @@ public class ZoomBehaviour : MonoBehaviour
 		// always resets at the end.
 		if (numberTouch == numberTouchThreshold)
 		{
-			Vector3 positionTemp = transform.position;
-			Vector3 scaleTemp;
+			Vector3 targetPosition = transform.position;
+			Vector3 targetScale;
 			
 			// This toggles. With destinationScale 2, a relative scale of 1 gives 1 > 0.5 and zooms
 			// in, while 1.8 gives 0.2 and returns to the initial scale.
 			if ((destinationScale - (transform.localScale.x)/initialScale.x) > 0.5)
 			{
-				scaleTemp = initialScale * scaleLimit(destinationScale);
+				targetScale = initialScale * scaleLimit(destinationScale);
 				
 				if (zoomPoint == true)
 				{
@@ -169,25 +169,25 @@ public class ZoomBehaviour : MonoBehaviour
 					
 					// Moving the object by offset × (ratio − 1) keeps the tapped world point
 					// fixed. A ratio of 2 shifts it by one extra offset.
-					positionTemp += spostamento * ((scaleTemp.x / initialScale.x) - 1);
+					targetPosition += spostamento * ((targetScale.x / initialScale.x) - 1);
 					
 				}
 			}
 			else
 			{
-				scaleTemp = initialScale;
+				targetScale = initialScale;
 				
 				if (zoomPoint == true)
 				{
-					positionTemp = initialPosition;
+					targetPosition = initialPosition;
 				}
 			}
 			if(inBoxBehaviour!= null)
 			{
 				// When present, InBoxBehaviour's result replaces the target position.
-				positionTemp =inBoxBehaviour.GetNormalPositionWithPositionAndScale(positionTemp, scaleTemp);
+				targetPosition =inBoxBehaviour.GetNormalPositionWithPositionAndScale(targetPosition, targetScale);
 			}
-			StartCoroutine(zoomWithScaleAndPosition(scaleTemp, positionTemp));
+			StartCoroutine(zoomWithScaleAndPosition(targetScale, targetPosition));
 		}
 
 
