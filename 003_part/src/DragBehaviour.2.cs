@@ -43,9 +43,9 @@ public class DragInBoxBehaviour : MonoBehaviour
     // Use this for initialization
     void Start () {
         if(cameraReference == null) cameraReference = Camera.mainCamera;
-        TouchableBehavior temp = GetComponent<TouchableBehavior>();
-        temp.OneFingerEvent += OneFingerFunction;
-        temp.TwoFingersEvent += TwoFingersFunction;
+        TouchableBehavior touchable = GetComponent<TouchableBehavior>();
+        touchable.OneFingerEvent += OneFingerFunction;
+        touchable.TwoFingersEvent += TwoFingersFunction;
         
         startPosition = gameObject.transform.localPosition;
 
@@ -100,8 +100,8 @@ public class DragInBoxBehaviour : MonoBehaviour
             
             // The camera-to-object depth along the camera's forward, which ScreenToWorldPoint
             // needs as z.
-            Vector3 test = transform.position - cameraReference.transform.position;
-            cameraDistance = Vector3.Dot(test, cameraReference.transform.forward);
+            Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+            cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
 
             Vector3 touchPosi = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             distanceToCenter = gameObject.transform.position - touchPosi;
@@ -113,8 +113,8 @@ public class DragInBoxBehaviour : MonoBehaviour
         
         if(began && touch.phase == TouchPhase.Moved)
         {
-            Vector3 temp = transform.position - cameraReference.transform.position;
-            cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
+            Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+            cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
             
             Vector3 touchPosition = cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
             Vector3 newPosition = distanceToCenter + touchPosition;
@@ -157,8 +157,7 @@ public class DragInBoxBehaviour : MonoBehaviour
 
             if(deceleration)
             {
-                touchPosition = newPosition - transform.position;
-                lista.Add(touchPosition);
+                lista.Add(newPosition - transform.position);
                 listTime.Add(Time.time);
                 // Only the last ten moves are kept, so the release velocity reflects the end of
                 // the gesture.
@@ -254,7 +253,7 @@ public class DragInBoxBehaviour : MonoBehaviour
         float oldTime = Time.time;
         // The local position is read once. Each step builds on this copy, so moves made elsewhere
         // during the glide are overwritten.
-        Vector3 temp = transform.localPosition;
+        Vector3 localPosition = transform.localPosition;
         // Runs for 1/costant seconds, which is 0.5 s with factorDeceleration 1. Per the comments
         // below, each step's added offset goes from Movement*0.01 toward 0 across that span.
         while( ( (Time.time - oldTime)*costant ) <= 1)
@@ -262,25 +261,25 @@ public class DragInBoxBehaviour : MonoBehaviour
             if(decelerationOnX)
             {
                 //creation of base values
-                float valueTemp = Interpolate.Linear(Movement.x*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.x*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
 
-                temp.x += valueTemp; 
+                localPosition.x += increment; 
                 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             if(decelerationOnY)
             {
                
                 
-                float valueTemp = Interpolate.Linear(Movement.y*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.y*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
-                temp.y += valueTemp; 
+                localPosition.y += increment; 
                 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             //CheckColliders
@@ -431,9 +430,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
     void Start () 
     {
         if(!cameraReference) cameraReference = Camera.mainCamera;
-        TouchableBehavior temp = GetComponent<TouchableBehavior>();
-        temp.OneFingerEvent += OneFingerFunction;
-        temp.TwoFingersEvent += TwoFingersFunction;
+        TouchableBehavior touchable = GetComponent<TouchableBehavior>();
+        touchable.OneFingerEvent += OneFingerFunction;
+        touchable.TwoFingersEvent += TwoFingersFunction;
  
         dragCollider = gameObject.AddComponent<SphereCollider>();
         dragCollider.radius = dragColliderRadius;
@@ -488,9 +487,9 @@ public class DragOutBoxBehaviour : MonoBehaviour
 
             if(deceleration)
             {
-                touchPosition = newPosition;
-                CheckPositionConstraints(ref touchPosition);
-                positionList.Add(touchPosition - transform.position);
+                Vector3 constrainedPosition = newPosition;
+                CheckPositionConstraints(ref constrainedPosition);
+                positionList.Add(constrainedPosition - transform.position);
                 timeList.Add(Time.time);
             }
 
@@ -507,7 +506,7 @@ public class DragOutBoxBehaviour : MonoBehaviour
             // release. No glide runs in that mode.
             if(mayExitBounds)
             {
-                Vector3 currentPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+                Vector3 currentPos = transform.position;
                 CheckPositionConstraints(ref currentPos);
                 StartCoroutine(goToPosition(currentPos));
             }
@@ -632,8 +631,8 @@ public class DragOutBoxBehaviour : MonoBehaviour
     //  cameraDistance with the object's distance along the camera's forward axis)
     private Vector3 GetTouchWorldPosition(TouchSample touch)
     {
-        Vector3 temp = transform.position - cameraReference.transform.position;
-        cameraDistance = Vector3.Dot(temp, cameraReference.transform.forward);
+        Vector3 cameraToObject = transform.position - cameraReference.transform.position;
+        cameraDistance = Vector3.Dot(cameraToObject, cameraReference.transform.forward);
 
         return cameraReference.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, cameraDistance));
     }
@@ -662,36 +661,36 @@ public class DragOutBoxBehaviour : MonoBehaviour
         // With the defaults interpSpeed 2 and factorDeceleration 1, the glide lasts 0.5 s.
         float costant = interpSpeed * factorDeceleration;
         float oldTime = Time.time;
-        Vector3 temp = transform.localPosition;
+        Vector3 localPosition = transform.localPosition;
         while( ( (Time.time - oldTime)*costant ) <= 1)
         {            
             if(decelerationOnX)
             {
                 //creation of base values
-                float valueTemp = Interpolate.Linear(Movement.x*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.x*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
 
                 // Steps that come out NaN are skipped so they never reach the transform.
-                if (!float.IsNaN(valueTemp))
+                if (!float.IsNaN(increment))
                 {
-                    temp.x += valueTemp;
+                    localPosition.x += increment;
                 }
 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             if(decelerationOnY)
             {
-                float valueTemp = Interpolate.Linear(Movement.y*0.01f, //start value
+                float increment = Interpolate.Linear(Movement.y*0.01f, //start value
                                                      0, //end value
                                                      (Time.time - oldTime)*costant );
-                if (!float.IsNaN(valueTemp))
+                if (!float.IsNaN(increment))
                 {
-                    temp.y += valueTemp; 
+                    localPosition.y += increment; 
                 }
                 
-                transform.localPosition = temp;
+                transform.localPosition = localPosition;
             }
             
             //CheckColliders
@@ -741,9 +740,9 @@ public class InBoxBehaviour : MonoBehaviour
     
 	// Use this for initialization
 	void Start () {
-        TouchableBehavior temp = GetComponent<TouchableBehavior>();
-        temp.OneFingerEvent += OneFingersFunction;
-        temp.TwoFingersEvent += TwoFingersFunction;
+        TouchableBehavior touchable = GetComponent<TouchableBehavior>();
+        touchable.OneFingerEvent += OneFingersFunction;
+        touchable.TwoFingersEvent += TwoFingersFunction;
 	}
 
     public bool unlock = true;
@@ -830,8 +829,7 @@ public class InBoxBehaviour : MonoBehaviour
             newPositionY = -newPositionY;
         }
         
-        Vector3 newPosition = position + new Vector3(newPositionX, newPositionY, 0f); 
-        return newPosition;        
+        return position + new Vector3(newPositionX, newPositionY, 0f);
     }
 
     /// <summary>
