@@ -212,8 +212,8 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 	{
 		// BloccaAnimazioni returns a name that selects the mini-app; a name not listed below
 		// starts nothing.
-		string nomeCanzone = gestoreAnimazioniBaz.BloccaAnimazioni();
-		switch (nomeCanzone)
+		string nomeHabitat = gestoreAnimazioniBaz.BloccaAnimazioni();
+		switch (nomeHabitat)
 		{
 			case "meteo": 
 			{
@@ -348,8 +348,8 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 		// while that clip plays.
 		if (baz.animation["godzilla"].normalizedTime == 0) 
 		{
-			BazAmMiniApp bqm = (BazAmMiniApp)GameObject.Find("HabitatDj(Clone)").GetComponent("BazAmMiniApp");
-			bqm.StartCoroutine(bqm.StartAscolto());
+			BazAmMiniApp bazAm = (BazAmMiniApp)GameObject.Find("HabitatDj(Clone)").GetComponent("BazAmMiniApp");
+			bazAm.StartCoroutine(bazAm.StartAscolto());
 		}
 	}
 
