@@ -24,7 +24,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 	
 	public ButtonClickedEreditaTouchEvent () 
 	{
-		// Fixed screen-space circle with radius 40; in the shown code neither field is read.
+		// Fixed screen-space circle with radius 40; neither field is read.
 		origineTasca = new Vector2(384, 344);
 		raggioTasca = 40;
 		// Guards the meteo and karate coroutines so a second tap cannot start one while one is
