@@ -1,12 +1,7 @@
 using System;
-using System.Xml.XPath;
-using System.Runtime;
-using System.Runtime.CompilerServices;
 using Mono.Data.Sqlite;
 using UnityEngine;
 using System.Data;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Opens a new SQLite connection for each call and closes it before returning; no connection stays
@@ -32,61 +27,61 @@ public class DbAccess : UnityEngine.MonoBehaviour
 	{
 		// The file lives under persistentDataPath/data; this connection string does not create
 		// that directory.
-		connection = (string) RuntimeServices.op_Addition(RuntimeServices.op_Addition("URI=", UnityEngine.Application.persistentDataPath), "/data/dbBaz.sqlite3");
-		dbcon = (IDbConnection) new Mono.Data.Sqlite.SqliteConnection(connection) as IDbConnection;
+		connection = "URI=" + Application.persistentDataPath + "/data/dbBaz.sqlite3";
+		dbcon = new SqliteConnection(connection);
 		dbcon.Open();
 	}
 	
 	public virtual void CloseDB ()
 	{
 		// Closes the reader before disposing the command and closing the connection.
-		if (!RuntimeServices.EqualityOperator(reader, null)) 
+		if (reader != null) 
 		{
 			reader.Close();
 		}
-		reader = (IDataReader) null;
-		if (!RuntimeServices.EqualityOperator(dbcmd, null)) 
+		reader = null;
+		if (dbcmd != null) 
 		{
 			dbcmd.Dispose();
 		}
-		dbcmd = (IDbCommand) null;
+		dbcmd = null;
 		dbcon.Close();
-		dbcon = (IDbConnection) null;
+		dbcon = null;
 	}
 	
 	public virtual void BasicQuery (string query)
 	{
-		dbcmd = (IDbCommand) dbcon.CreateCommand();
-		dbcmd.CommandText = (string) query;
-		reader = (IDataReader) dbcmd.ExecuteReader();
+		dbcmd = dbcon.CreateCommand();
+		dbcmd.CommandText = query;
+		reader = dbcmd.ExecuteReader();
 	}
 	
 	public virtual bool GetEntrataShow ()
 	{
 		this.OpenDB();
 		this.BasicQuery("SELECT value FROM Extra WHERE tag='Entrata'");
-		int rit = (int) 0;
+		int rit = 0;
 		if (reader.Read()) 
 		{
-			rit = (int) reader.GetInt16(0);
+			rit = reader.GetInt16(0);
 		}
 		this.CloseDB();
 		// On first launch (value 0 or missing row) the flag is set to 1, so only the first call
 		// returns false.
-		if ((int)rit == 0) 
+		if (rit == 0) 
 		{
 			this.SetEntrataShow();
 		}
 		bool shown;
-		if ((int)rit == 0) 
+		if (rit == 0) 
 		{
-			shown = (bool) false;
+			shown = false;
 		}
 		else 
 		{
-			shown = (bool) true;
+			shown = true;
 		}
-		return (bool) shown;
+		return shown;
 	}
 	
 	public virtual void SetEntrataShow ()
@@ -100,19 +95,19 @@ public class DbAccess : UnityEngine.MonoBehaviour
 	{
 		this.OpenDB();
 		this.BasicQuery("SELECT stringValue FROM Extra WHERE tag='Meteo_citta'");
-		string cittaName = (string) null;
+		string cittaName = null;
 		if (reader.Read()) 
 		{
-			cittaName = (string) reader.GetString(0);
+			cittaName = reader.GetString(0);
 		}
 		this.CloseDB();
-		return (string) cittaName;
+		return cittaName;
 	}
 	
 	public virtual void SetMeteoCitta (string cittaName)
 	{
 		this.OpenDB();
-		dbcmd = (IDbCommand) dbcon.CreateCommand();
+		dbcmd = dbcon.CreateCommand();
 		// The city is bound as a parameter, so quotes in the name stay in the stored value; null
 		// is stored as an empty string.
 		dbcmd.CommandText = "UPDATE Extra SET stringValue=@citta WHERE tag='Meteo_citta'";
@@ -120,7 +115,7 @@ public class DbAccess : UnityEngine.MonoBehaviour
 		param.ParameterName = "@citta";
 		param.Value = cittaName ?? "";
 		dbcmd.Parameters.Add(param);
-		reader = (IDataReader) dbcmd.ExecuteReader();
+		reader = dbcmd.ExecuteReader();
 		this.CloseDB();
 	}
 	
