@@ -1,10 +1,5 @@
 using System;
-using System.Xml.XPath;
-using System.Runtime;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class ControlleriPhoneiPad : UnityEngine.MonoBehaviour 
@@ -22,32 +17,32 @@ public class ControlleriPhoneiPad : UnityEngine.MonoBehaviour
 		// objects; lower ratios (e.g. 1024/768 = 1.33) keep the iPad set.
 		if (!(Screen.height / (Screen.width * 1.0f) >= 1.55f)) 
 		{
-			int i = (int) 0;
-			while (i < UnityScript.Lang.Extensions.get_length(iPhone))
+			int i = 0;
+			while (i < iPhone.Length)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object) iPhone[i]);
+				UnityEngine.Object.Destroy(iPhone[i]);
 				i += 1;
 			}
 
-			int j = (int) 0;
-			while (j < UnityScript.Lang.Extensions.get_length(iPad))
+			int j = 0;
+			while (j < iPad.Length)
 			{
-				iPad[j].SetActiveRecursively((bool) true);
+				iPad[j].SetActiveRecursively(true);
 				j += 1;
 			}
 			return ;
 		}
-		int k = (int) 0;
-		while (k < UnityScript.Lang.Extensions.get_length(iPhone))
+		int k = 0;
+		while (k < iPhone.Length)
 		{
-			iPhone[k].SetActiveRecursively((bool) true);
+			iPhone[k].SetActiveRecursively(true);
 			k += 1;
 		}
 
-		int m = (int) 0;
-		while (m < UnityScript.Lang.Extensions.get_length(iPad))
+		int m = 0;
+		while (m < iPad.Length)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object) iPad[m]);
+			UnityEngine.Object.Destroy(iPad[m]);
 			m += 1;
 		}
 	}
