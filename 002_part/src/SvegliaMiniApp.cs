@@ -52,15 +52,15 @@ public class SvegliaMiniApp : MonoBehaviour
 		oreText.text = PlayerPrefs.GetString("oreSveglia", "- -");
 		suoneria = PlayerPrefs.GetInt("suoneriaSveglia");
 		suoneriaText.text = suonerieName[suoneria];
-		int num;
-		int num1;
+		int unita;
+		int decine;
 		// A two-character text is a set value; its two ASCII digits are converted, e.g. "07" gives
 		// 0*10 + 7 = 7. "- -" has three characters and skips this.
 		if ((oreText.text.Length < 3))
 		{
-			num = oreText.text[1];
-			num1 = oreText.text[0];
-			ore = num - 48 + (num1 - 48) * 10;
+			unita = oreText.text[1];
+			decine = oreText.text[0];
+			ore = unita - '0' + (decine - '0') * 10;
 			cestinoOn.active = true;
 			cestinoOff.active = false;
 			ok.active = true;
@@ -73,9 +73,9 @@ public class SvegliaMiniApp : MonoBehaviour
 		}
 		if ((minutiText.text.Length < 3))
 		{
-			num = minutiText.text[1];
-			num1 = minutiText.text[0];
-			minuti = num - 48 + (num1 - 48) * 10;
+			unita = minutiText.text[1];
+			decine = minutiText.text[0];
+			minuti = unita - '0' + (decine - '0') * 10;
 		}
 		// The introductory pop-up is shown only the first time the panel opens.
 		if ((PlayerPrefs.GetInt("PopUpSveglia") == 0))
