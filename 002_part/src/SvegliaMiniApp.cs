@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class SvegliaMiniApp : MonoBehaviour
@@ -28,7 +27,7 @@ public class SvegliaMiniApp : MonoBehaviour
 		{
 			iphone = "iPhone";
 		}
-		animation.Play(RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone));
+		animation.Play("EnterExitPannelloSveglia" + iphone);
 		assetBundle = (GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).assetBundle;
 		// "- -" marks no alarm set; a stored alarm whose date has already passed is cleared.
 		if ((PlayerPrefs.GetString("oreSveglia", "- -") != "- -"))
@@ -169,7 +168,7 @@ public class SvegliaMiniApp : MonoBehaviour
 											if ((minutiText.text != "- -" && oreText.text != "- -"))
 											{
 												Instantiate(Resources.Load("popUp/PopUpSvegliaConferma"), Vector3.zero, Quaternion.identity);
-												(GameObject.Find("TestoSveglia").GetComponent("TextMesh") as TextMesh).text = RuntimeServices.op_Addition((GameObject.Find("TestoSveglia").GetComponent("TextMesh") as TextMesh).text, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(oreText.text, ":"), minutiText.text), " ?"));
+												(GameObject.Find("TestoSveglia").GetComponent("TextMesh") as TextMesh).text = (GameObject.Find("TestoSveglia").GetComponent("TextMesh") as TextMesh).text + oreText.text + ":" + minutiText.text + " ?";
 											}
 										}
 										else
@@ -216,11 +215,11 @@ public class SvegliaMiniApp : MonoBehaviour
 		}
 		if ((minuti < 10))
 		{
-			minutiText.text = RuntimeServices.op_Addition("0", minuti);
+			minutiText.text = "0" + minuti;
 		}
 		else
 		{
-			minutiText.text = RuntimeServices.op_Addition(string.Empty, minuti);
+			minutiText.text = string.Empty + minuti;
 		}
 		if ((!(ok.active) && oreText.text != "- -"))
 		{
@@ -253,11 +252,11 @@ public class SvegliaMiniApp : MonoBehaviour
 		}
 		if ((ore < 10))
 		{
-			oreText.text = RuntimeServices.op_Addition("0", ore);
+			oreText.text = "0" + ore;
 		}
 		else
 		{
-			oreText.text = RuntimeServices.op_Addition(string.Empty, ore);
+			oreText.text = string.Empty + ore;
 		}
 		if ((!(ok.active) && minutiText.text != "- -"))
 		{
@@ -284,7 +283,7 @@ public class SvegliaMiniApp : MonoBehaviour
 		if ((audioAttivo))
 		{
 			this.source.Stop();
-			this.source.clip = (AudioClip)assetBundle.Load(RuntimeServices.op_Addition("sveglia_", this.suoneria));
+			this.source.clip = (AudioClip)assetBundle.Load("sveglia_" + this.suoneria);
 			this.source.Play();
 		}
 	}
@@ -293,10 +292,10 @@ public class SvegliaMiniApp : MonoBehaviour
 	{
 		// Plays the enter animation backwards from its end to close the panel before destroying
 		// it.
-		animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].speed = -1;
-		animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].normalizedTime = 1;
-		animation.Play(RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone));
-		yield return new WaitForSeconds(animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].length);
+		animation["EnterExitPannelloSveglia" + iphone].speed = -1;
+		animation["EnterExitPannelloSveglia" + iphone].normalizedTime = 1;
+		animation.Play("EnterExitPannelloSveglia" + iphone);
+		yield return new WaitForSeconds(animation["EnterExitPannelloSveglia" + iphone].length);
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).AbilitaAnimazioni();
 		source.Stop();
 		Destroy(transform.parent.gameObject);
@@ -320,16 +319,16 @@ public class SvegliaMiniApp : MonoBehaviour
 		PlayerPrefs.SetInt("giornoSvegliaInt", oggi.Day);
 		PlayerPrefs.SetInt("oreSvegliaInt", ore);
 		PlayerPrefs.SetInt("minutiSvegliaInt", minuti);
-		BazSveglia_android.AndroidPluginSetAlarm(oreText.text, minutiText.text, RuntimeServices.op_Addition("sveglia_", suoneria));
-		FlurryController.instance.LogSveglia(RuntimeServices.op_Addition("sveglia_", suoneria));
+		BazSveglia_android.AndroidPluginSetAlarm(oreText.text, minutiText.text, "sveglia_" + suoneria);
+		FlurryController.instance.LogSveglia("sveglia_" + suoneria);
 		yield return new WaitForSeconds(0.1f);
-		animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].speed = -1;
-		animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].normalizedTime = 1;
-		animation.Play(RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone));
+		animation["EnterExitPannelloSveglia" + iphone].speed = -1;
+		animation["EnterExitPannelloSveglia" + iphone].normalizedTime = 1;
+		animation.Play("EnterExitPannelloSveglia" + iphone);
 		GameObject.Find("svegliaON").renderer.enabled = true;
 		GameObject.Find("svegliaOff").renderer.enabled = false;
 		Debug.Log("via sveglia off");
-		yield return new WaitForSeconds(animation[RuntimeServices.op_Addition("EnterExitPannelloSveglia", iphone)].length);
+		yield return new WaitForSeconds(animation["EnterExitPannelloSveglia" + iphone].length);
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).AbilitaAnimazioni();
 		Instantiate(Resources.Load("popUp/PopUpSvegliaConfermata"), Vector3.zero, Quaternion.identity);
 		source.Stop();
