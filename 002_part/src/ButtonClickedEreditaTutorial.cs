@@ -1,10 +1,5 @@
 using System;
-using System.Xml.XPath;
-using System.Runtime;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Steps through the tutorial pages one per tap; only the first page is visible at start.
@@ -22,27 +17,27 @@ public class ButtonClickedEreditaTutorial : ButtonClicked
 	
 	public virtual void Awake ()
 	{
-		cancel.SetActiveRecursively((bool) false);
-		testi[0].SetActiveRecursively((bool) true);
-		int i = (int) 1;
-		while (i < ((System.Array)testi).Length)
+		cancel.SetActiveRecursively(false);
+		testi[0].SetActiveRecursively(true);
+		int i = 1;
+		while (i < testi.Length)
 		{
-			testi[i].SetActiveRecursively((bool) false);
+			testi[i].SetActiveRecursively(false);
 			i += 1;
 		}
 	}
 	
 	public override void action ()
 	{
-		testi[show].SetActiveRecursively((bool) false);
-		show = (int) ((int)show + 1);
-		testi[show].SetActiveRecursively((bool) true);
+		testi[show].SetActiveRecursively(false);
+		show = show + 1;
+		testi[show].SetActiveRecursively(true);
 		// On reaching the last page the cancel object is shown and this object is destroyed, so no
 		// tap can read past the array's end.
-		if ((int)show >= ((int) (((System.Array)testi).Length - 1))) 
+		if (show >= testi.Length - 1) 
 		{
-			cancel.SetActiveRecursively((bool) true);
-			UnityEngine.Object.Destroy((UnityEngine.Object) ((UnityEngine.Component) this).gameObject);
+			cancel.SetActiveRecursively(true);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 	}
 }
