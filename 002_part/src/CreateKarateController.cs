@@ -1,10 +1,5 @@
 using System;
-using System.Xml.XPath;
-using System.Runtime;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class CreateKarateController : UnityEngine.MonoBehaviour 
@@ -19,9 +14,9 @@ public class CreateKarateController : UnityEngine.MonoBehaviour
 	{
 		// Looks up the clone by name so returning to this scene does not create a second karate
 		// object.
-		if ((UnityEngine.Object) UnityEngine.GameObject.Find("Karate(Clone)") == (UnityEngine.Object) null) 
+		if (GameObject.Find("Karate(Clone)") == null) 
 		{
-			UnityEngine.GameObject karate = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(prefabKarate, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
+			Instantiate(prefabKarate, Vector3.zero, Quaternion.identity);
 		}
 	}
 	
