@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class SchermoSporco : MonoBehaviour
@@ -29,15 +28,15 @@ public class SchermoSporco : MonoBehaviour
 		// 5.99 keeps the index in 0..5, so six clips are picked among.
 		int index = Mathf.FloorToInt(5.99f * UnityEngine.Random.value);
 		AssetBundle bz = (GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).assetBundle;
-		source.clip = (AudioClip)bz.Load(RuntimeServices.op_Addition("audio/Schermo_Sporco/schermosporco_", index));
+		source.clip = (AudioClip)bz.Load("audio/Schermo_Sporco/schermosporco_" + index);
 		source.Play();
 		go = gameObject;
 		t = transform;
-		trace = GameObject.Find("TouchParticle") as GameObject;
+		trace = GameObject.Find("TouchParticle");
 		trace.active = false;
 		straccio.active = false;
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).BloccaAnimazioni();
-		Texture2D pollution = (Texture2D)(Resources.Load("polvere_culling", typeof(Texture2D)) as Texture2D);
+		Texture2D pollution = (Texture2D)Resources.Load("polvere_culling", typeof(Texture2D));
 		// Pixels of the dirt texture are read once and copied into the mask; the mask must match
 		// the diffuse texture size, or SetPixels gets a wrong-sized array.
 		SchermoSporco.whiteBlockTomato = pollution.GetPixels(0, 0, pollution.width, pollution.height, 0);
@@ -55,10 +54,9 @@ public class SchermoSporco : MonoBehaviour
 				SchermoSporco.blackBlock[i] = new Color(0, 0, 0, 1);
 			}
 		}
-		Color[] whiteBlockColor = SchermoSporco.whiteBlockTomato;
 		Texture diff = renderer.material.mainTexture;
 		this.maskTexture = new Texture2D(diff.width, diff.height, TextureFormat.Alpha8, false);
-		this.maskTexture.SetPixels(0, 0, diff.width, diff.height, whiteBlockColor, 0);
+		this.maskTexture.SetPixels(0, 0, diff.width, diff.height, SchermoSporco.whiteBlockTomato, 0);
 		this.maskTexture.Apply();
 		renderer.material.SetTexture("_Mask", this.maskTexture);
 	}
