@@ -283,7 +283,7 @@ public class ButtonClickedEreditaTouchEvent : ButtonClicked
 			controller = false;
 			// Only the unlock flag is checked; with it unset or 0, a pop-up is shown instead of
 			// the game.
-			if (PlayerPrefs.GetInt("PuntataUnlock5") == 0) 
+			if ((int) UnityEngine.PlayerPrefs.GetInt("PuntataUnlock5") == 0) 
 			{
 				yield return new WaitForSeconds(1);
 				Instantiate(Resources.Load("popUp/PopUpGioco"), Vector3.zero, Quaternion.identity);
