@@ -17,17 +17,15 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 		// 0.4, e.g. 1920/1080 is about 1.78 so it narrows, while 1280/960 is about 1.33 and does
 		// not.
 		if ((((float)Screen.height)/((float)Screen.width*1) > 1.55f)) {
-			float scaleX = 0.4f;
 			Vector3 scale = this.transform.localScale;
-			scale.x = scaleX;
+			scale.x = 0.4f;
 			this.transform.localScale = scale;
 		}
 		// With no saved city the placeholder is shown at alpha 0.3; the first key released clears
 		// it and restores full alpha.
 		if (PlayerPrefs.GetString ("cittaMeteo") == "") {
-			float alpha = 0.3f;
 			Color color = this.text.renderer.material.color;
-			color.a = alpha;
+			color.a = 0.3f;
 			this.text.renderer.material.color = color;
 			this.text.text = "Inserisci il nome della citta`";
 		} else {
@@ -86,9 +84,8 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 				}
 				if ((this.text.text == "Inserisci il nome della citta`")) {
 					this.text.text = "";
-					int i = 1;
 					Color color = this.text.renderer.material.color;
-					color.a = i;
+					color.a = 1;
 					this.text.renderer.material.color = color;
 				}
 				string str = this.oldObj.name;
@@ -96,9 +93,8 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 				else if ((str == "1Testo")) {
 					if ((this.text.text == "Inserisci il nome della citta`")) {
 						this.text.text = "";
-						int i = 1;
 						Color color = this.text.renderer.material.color;
-						color.a = i;
+						color.a = 1;
 						this.text.renderer.material.color = color;
 					}
 				}else if ((str == "releaseTastiera")) {this.StartCoroutine (this.CloseMeteo ());}
@@ -137,7 +133,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 		yield return new WaitForSeconds(0.4f);
 		(GameObject.Find("HabitatMeteo(Clone)").GetComponent("MeteoMiniApp") as MeteoMiniApp).StartCoroutine((GameObject.Find("HabitatMeteo(Clone)").GetComponent("MeteoMiniApp") as MeteoMiniApp).openMiniApp(this.text.text));
 		yield return new WaitForSeconds(0.6f);
-		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
+		UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 	}
 	public virtual IEnumerator CloseMeteo (){
 		this.gameObject.animation["EnterExitTastiera"].speed = (-1);
@@ -146,7 +142,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 		yield return new WaitForSeconds(0.4f);
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).AbilitaAnimazioni();
 		yield return new WaitForSeconds(0.6f);
-		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
+		UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 	}
 	public virtual void Main (){
 	}
