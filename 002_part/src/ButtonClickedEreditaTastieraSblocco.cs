@@ -15,14 +15,12 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 	public override void AfterStart (){
 		// Same tall-screen check as the city keyboard, but with an x scale of 0.42.
 		if ((((float)Screen.height)/((float)Screen.width*1) > 1.55f)) {
-			float scaleX = 0.42f;
 			Vector3 scale = this.transform.localScale;
-			scale.x = scaleX;
+			scale.x = 0.42f;
 			this.transform.localScale = scale;
 		}
-		float alpha = 0.3f;
 		Color color = this.text.renderer.material.color;
-		color.a = alpha;
+		color.a = 0.3f;
 		this.text.renderer.material.color = color;
 		this.text.text = "Inserisci il codice";
 	}
@@ -73,9 +71,8 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 				// Any key release first clears the placeholder and makes the text fully opaque.
 				if ((this.text.text == "Inserisci il codice")) {
 					this.text.text = "";
-					int i = 1;
 					Color color = this.text.renderer.material.color;
-					color.a = i;
+					color.a = 1;
 					this.text.renderer.material.color = color;
 				}
 				string str = this.oldObj.name;
@@ -83,9 +80,8 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 				else if ((str == "1Testo")) {
 					if ((this.text.text == "Inserisci il codice")) {
 						this.text.text = "";
-						int i = 1;
 						Color color = this.text.renderer.material.color;
-						color.a = i;
+						color.a = 1;
 						this.text.renderer.material.color = color;
 					}
 				}else if ((str == "releaseTastiera")) {this.StartCoroutine (this.CloseMeteo ());}
@@ -117,7 +113,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 		yield return new WaitForSeconds(0.4f);
         (GameObject.Find("codex").GetComponent("ButtonClickedEreditaBazCode") as ButtonClickedEreditaBazCode).SetCode(this.text.text);
 		yield return new WaitForSeconds(0.6f);
-		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
+		UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 	}
 	public virtual IEnumerator CloseMeteo (){
 		this.gameObject.animation["EnterExitTastieraSblocco"].speed = (-1);
@@ -125,7 +121,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 		this.gameObject.animation.Play ("EnterExitTastieraSblocco");
 		yield return new WaitForSeconds(0.4f);
 		yield return new WaitForSeconds(0.6f);
-		UnityEngine.Object.Destroy((this.transform.parent as Component).gameObject);
+		UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 	}
 	public virtual void Main (){
 	}
