@@ -11,7 +11,7 @@ public class ButtonClickedEreditaChangeMeteo : ButtonClicked{
 	/// addValue is the step passed to caricaTempoAdd, so buttons can move forward or back.
 	/// </summary>
 	public override void action(){
-		((MeteoMiniApp)meteoMiniApp).caricaTempoAdd(addValue);
+		meteoMiniApp.caricaTempoAdd(addValue);
 		
 	}
 }

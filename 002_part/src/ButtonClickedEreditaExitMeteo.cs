@@ -8,7 +8,7 @@ public class ButtonClickedEreditaExitMeteo : ButtonClicked{
 	/// "Exit" tells openMiniApp to close the weather app.
 	/// </summary>
 	public override void action(){
-		((MeteoMiniApp)meteoMiniApp).StartCoroutine(((MeteoMiniApp)meteoMiniApp).openMiniApp("Exit"));
+		meteoMiniApp.StartCoroutine(meteoMiniApp.openMiniApp("Exit"));
 		
 	}
 }
