@@ -50,11 +50,11 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 		while (true) {
 			// The time difference is used directly as the Lerp parameter, so the slide lasts about
 			// one second; Lerp clamps values above 1.
-			var a = Mathf.Lerp(initializate,0.055f, Time.time-timer);
-			transform.localPosition = new Vector3 (transform.localPosition.x, a,transform.localPosition.z );
+			var y = Mathf.Lerp(initializate,0.055f, Time.time-timer);
+			transform.localPosition = new Vector3 (transform.localPosition.x, y,transform.localPosition.z );
 			
-			var b = Mathf.Lerp(0,destination,Time.time-timer);
-			gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, b,gancio.transform.localPosition.z );
+			var yGancio = Mathf.Lerp(0,destination,Time.time-timer);
+			gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, yGancio,gancio.transform.localPosition.z );
 			 
 			yield return new WaitForSeconds (0.01f); 
 			if(Time.time-timer > 1)
@@ -62,31 +62,27 @@ public class ButtonClickedEreditaSezioneVideo : ButtonClicked {
 		}
 		// After the loop the final positions are set explicitly, because the last frame can stop
 		// short of the exact end point.
-		var c = 0.0550f;
-		transform.localPosition = new Vector3 (transform.localPosition.x, c,transform.localPosition.z );
+		transform.localPosition = new Vector3 (transform.localPosition.x, 0.0550f,transform.localPosition.z );
 			
-		var d = destination;
-		gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, d,gancio.transform.localPosition.z ); 
+		gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, destination,gancio.transform.localPosition.z ); 
 	}
 	
 	public virtual IEnumerator Uscita () {
 		float timer = Time.time;
 		while (true) {
-			var a = Mathf.Lerp(0.055f,initializate, Time.time-timer);
-			transform.localPosition = new Vector3 (transform.localPosition.x, a,transform.localPosition.z );
+			var y = Mathf.Lerp(0.055f,initializate, Time.time-timer);
+			transform.localPosition = new Vector3 (transform.localPosition.x, y,transform.localPosition.z );
 			
-			var b = Mathf.Lerp(destination, 0,Time.time-timer);
-			gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, b,gancio.transform.localPosition.z ); 
+			var yGancio = Mathf.Lerp(destination, 0,Time.time-timer);
+			gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, yGancio,gancio.transform.localPosition.z ); 
 			
 			yield return new WaitForSeconds (0.01f); 
 			if(Time.time-timer > 1)
 				break;
 		}
-		var c = initializate;
-		transform.localPosition = new Vector3 (transform.localPosition.x, c,transform.localPosition.z );
+		transform.localPosition = new Vector3 (transform.localPosition.x, initializate,transform.localPosition.z );
 			
-		var d = 0;
-		gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, d,gancio.transform.localPosition.z ); 
+		gancio.transform.localPosition = new Vector3 (gancio.transform.localPosition.x, 0,gancio.transform.localPosition.z ); 
 		
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).AbilitaAnimazioni();
 		// Animations are re-enabled before the destroy so they are not left blocked once the panel
