@@ -13,9 +13,9 @@ public class ButtonClickedEreditaRispondi : ButtonClicked {
 		(GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).BloccaAnimazioni();
 		// Random.value lies in [0,1], so this yields 0 or 1 (1.99 floors to 1), choosing between
 		// two ringtone clips.
-		int x = Mathf.FloorToInt(1.99f * Random.value);
+		int suoneria = Mathf.FloorToInt(1.99f * Random.value);
 		assetBundle = (GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz") as GestoreAnimazioniBaz).assetBundle;
-		source.clip = assetBundle.Load("telefono_" + x) as AudioClip;
+		source.clip = assetBundle.Load("telefono_" + suoneria) as AudioClip;
 		source.loop = true;
 		source.Play();		
 	}
