@@ -15,12 +15,12 @@ public class ButtonClickedEreditaDomandaGenerale : ButtonClicked{
 	public override void action(){
 		
 		
-		string sn = ((GestoreAnimazioniBaz)GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz")).BloccaAnimazioni();
+		string nomeHabitat = ((GestoreAnimazioniBaz)GameObject.Find("Baz").GetComponent("GestoreAnimazioniBaz")).BloccaAnimazioni();
 
 		
 		// The return value of BloccaAnimazioni picks the popup variant, "PopUpTutorialCredits_"
 		// plus that string.
-		Instantiate(Resources.Load("popUp/PopUpTutorialCredits_"+sn), Vector3.zero, Quaternion.identity);
+		Instantiate(Resources.Load("popUp/PopUpTutorialCredits_"+nomeHabitat), Vector3.zero, Quaternion.identity);
 		
 		
 		
