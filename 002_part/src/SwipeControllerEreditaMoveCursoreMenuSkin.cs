@@ -37,7 +37,7 @@ public class SwipeControllerEreditaMoveCursoreMenuSkin : SwipeController {
 	/// </summary>
 	public override void Awake()
 	{
-		trace=GameObject.Find("TouchParticle") as GameObject;
+		trace=GameObject.Find("TouchParticle");
 		trace.active=false;
 		icone.animation.Play();
 		// finishOpen waits for the opening zoom to end; a release before that leaves rilascio set
