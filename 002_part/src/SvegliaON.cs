@@ -31,7 +31,7 @@ public class SvegliaON : MonoBehaviour
 		{
 			svegliaOn.renderer.enabled = false;
 			// svegliaOff may be absent from the scene, so it is looked up and checked before use.
-			if (!((GameObject.Find("svegliaOff") == null)))
+			if (GameObject.Find("svegliaOff") != null)
 			{
 				GameObject.Find("svegliaOff").renderer.enabled = true;
 			}
@@ -39,7 +39,7 @@ public class SvegliaON : MonoBehaviour
 		else
 		{
 			svegliaOn.renderer.enabled = true;
-			if (!((GameObject.Find("svegliaOff") == null)))
+			if (GameObject.Find("svegliaOff") != null)
 			{
 				GameObject.Find("svegliaOff").renderer.enabled = false;
 			}
