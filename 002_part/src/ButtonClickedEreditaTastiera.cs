@@ -125,7 +125,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 	}
 	public virtual IEnumerator OpenMeteo (){
 		// Plays the enter animation backwards from its end to slide the keyboard out.
-		this.gameObject.animation["EnterExitTastiera"].speed = (-1);
+		this.gameObject.animation["EnterExitTastiera"].speed = -1;
 		this.gameObject.animation["EnterExitTastiera"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastiera");
 		// Waits for the exit animation before opening the weather view, then destroys the parent
@@ -136,7 +136,7 @@ public class ButtonClickedEreditaTastiera : ButtonClicked {
 		UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 	}
 	public virtual IEnumerator CloseMeteo (){
-		this.gameObject.animation["EnterExitTastiera"].speed = (-1);
+		this.gameObject.animation["EnterExitTastiera"].speed = -1;
 		this.gameObject.animation["EnterExitTastiera"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastiera");
 		yield return new WaitForSeconds(0.4f);

@@ -107,7 +107,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 		}
 	}
 	public virtual IEnumerator OpenMeteo (){
-		this.gameObject.animation["EnterExitTastieraSblocco"].speed = (-1);
+		this.gameObject.animation["EnterExitTastieraSblocco"].speed = -1;
 		this.gameObject.animation["EnterExitTastieraSblocco"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastieraSblocco");
 		yield return new WaitForSeconds(0.4f);
@@ -116,7 +116,7 @@ public class ButtonClickedEreditaTastieraSblocco : ButtonClicked {
 		UnityEngine.Object.Destroy(this.transform.parent.gameObject);
 	}
 	public virtual IEnumerator CloseMeteo (){
-		this.gameObject.animation["EnterExitTastieraSblocco"].speed = (-1);
+		this.gameObject.animation["EnterExitTastieraSblocco"].speed = -1;
 		this.gameObject.animation["EnterExitTastieraSblocco"].normalizedTime = 1;
 		this.gameObject.animation.Play ("EnterExitTastieraSblocco");
 		yield return new WaitForSeconds(0.4f);

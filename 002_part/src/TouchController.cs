@@ -27,7 +27,7 @@ public class TouchController : MonoBehaviour
 	/// Start point of the current press, and afterwards the previous frame's position while
 	/// swiping.
 	/// </summary>
-	private Vector3 oldPositionMouse = new Vector3((-1), (-1), (-1));
+	private Vector3 oldPositionMouse = new Vector3(-1, -1, -1);
 	private bool pinch = false;
 	private Vector3 oldTouchPinch1 = default(Vector3);
 	private Vector3 oldTouchPinch2 = default(Vector3);
