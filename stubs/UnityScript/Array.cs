@@ -1,4 +1,4 @@
-// Stands in for UnityScript.Lang (Array and Extensions), UnityScript's runtime library.
+// Stands in for UnityScript.Lang.Array, the array type of UnityScript's runtime library.
 using System.Collections;
 
 namespace UnityScript.Lang
@@ -20,14 +20,6 @@ namespace UnityScript.Lang
 		public void Add(object item)
 		{
 			List.Add(item);
-		}
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array)
-		{
-			return array.Length;
 		}
 	}
 }
