@@ -39,7 +39,7 @@ public class SchermoSporco : MonoBehaviour
 		Texture2D pollution = (Texture2D)Resources.Load("polvere_culling", typeof(Texture2D));
 		// Pixels of the dirt texture are read once and copied into the mask; the mask must match
 		// the diffuse texture size, or SetPixels gets a wrong-sized array.
-		SchermoSporco.whiteBlockTomato = pollution.GetPixels(0, 0, pollution.width, pollution.height, 0);
+		SchermoSporco.pollutionPixels = pollution.GetPixels(0, 0, pollution.width, pollution.height, 0);
 		SchermoSporco.blackBlock = new Color[this.blackSize * this.blackSize];
 		for (int i = 0; i < this.blackSize * this.blackSize; i++)
 		{
@@ -56,7 +56,7 @@ public class SchermoSporco : MonoBehaviour
 		}
 		Texture diff = renderer.material.mainTexture;
 		this.maskTexture = new Texture2D(diff.width, diff.height, TextureFormat.Alpha8, false);
-		this.maskTexture.SetPixels(0, 0, diff.width, diff.height, SchermoSporco.whiteBlockTomato, 0);
+		this.maskTexture.SetPixels(0, 0, diff.width, diff.height, SchermoSporco.pollutionPixels, 0);
 		this.maskTexture.Apply();
 		renderer.material.SetTexture("_Mask", this.maskTexture);
 	}
@@ -136,7 +136,7 @@ public class SchermoSporco : MonoBehaviour
 	{
 	}
 	[NonSerialized]
-	public static Color[] whiteBlockTomato;
+	public static Color[] pollutionPixels;
 	[NonSerialized]
 	public static Color[] whiteBlockChocolate;
 	[NonSerialized]
